@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using log4net;
 using rF2ReplayOffice.Properties;
-using rF2ReplayOffice.Tools;
 
 namespace rF2ReplayOffice.LapAnalyzer
 {

@@ -11,7 +11,6 @@ using rF2ReplayOffice.Replay.Parser;
 using rF2ReplayOffice.Tracks;
 using rF2ReplayOffice.Util;
 using rF2ReplayOffice.Properties;
-using rF2ReplayOffice.Driver.Data;
 
 namespace rF2ReplayOffice.LapAnalyzer
 {

@@ -2,9 +2,6 @@ using rF2ReplayOffice.Replay;
 using rF2ReplayOffice.Replay.Entity;
 using rF2ReplayOffice.Replay.Entity.Event;
 using rF2ReplayOffice.Util;
-using rF2ReplayOffice.Replay.Entity.Event.Race;
-using rF2ReplayOffice.Replay.Entity.Event.Telemetry;
-using rF2ReplayOffice.Replay.Entity.Event.Broadcast;
 
 namespace rF2ReplayOffice.Replay
 {

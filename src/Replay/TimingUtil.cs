@@ -5,6 +5,11 @@ namespace rF2ReplayOffice.Replay
     class TimingUtil
     {
 
+        public static string timingToString(float seconds)
+        {
+            return timingToString(seconds, false);
+        }
+
         /**
          * According to isGap it will generate a string with or without orientation (+,-)
          */

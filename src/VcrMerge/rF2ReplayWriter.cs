@@ -4,9 +4,6 @@ using System.IO;
 using System.Collections.ObjectModel;
 using rF2ReplayOffice.Replay;
 using rF2ReplayOffice.Replay.Entity;
-using rF2ReplayOffice.Replay.Entity.Event.Broadcast;
-using rF2ReplayOffice.Replay.Entity.Event.Race;
-using rF2ReplayOffice.Replay.Entity.Event.Telemetry;
 using rF2ReplayOffice.LapAnalyzer;
 using log4net;
 
@@ -41,7 +38,7 @@ namespace rF2ReplayOffice.VcrMerge
         /// <param name="sender">progress form</param>
         /// <param name="toFile">output file</param>
         /// <param name="lapsToWrite">lap collection</param>
-        public static void write(ProgressForm sender, string toFile, Collection<LapRow> lapsToWrite, CarSynchronization synchro)
+        public static void write(ProgressForm sender, string toFile, Collection<LapItem> lapsToWrite, CarSynchronization synchro)
 		{
             // Each distinct source replay is unzipped once, keyed by its path, so several laps
             // taken from the same recording share one temporary file. The temp name uses the index
@@ -49,7 +46,7 @@ namespace rF2ReplayOffice.VcrMerge
             Dictionary<string, string> unzippedVCRs = new Dictionary<string, string>();
 			for (int i = 0 ; i < lapsToWrite.Count; i++)
 			{
-				LapRow row = lapsToWrite[i];
+				LapItem row = lapsToWrite[i];
 				if (!unzippedVCRs.ContainsKey(row.vcr))
 				{
                     sender.SetProgress("Decoding " + row.vcr);
@@ -68,7 +65,7 @@ namespace rF2ReplayOffice.VcrMerge
 				// choose a vcr header
 				Header rpyData = null;
 				string vcrToCopy = null;
-				foreach (LapRow row in lapsToWrite)
+				foreach (LapItem row in lapsToWrite)
 				{
 					// The header with the lowest version among the selected recordings is copied,
 					// so version-dependent fields written below follow the oldest format present.
@@ -103,7 +100,7 @@ namespace rF2ReplayOffice.VcrMerge
 				float firstTime = 0;
 				if ( synchro == CarSynchronization.Start)
 				{
-                    foreach (LapRow row in lapsToWrite)
+                    foreach (LapItem row in lapsToWrite)
                     {
                         if (etMax < row.lap.S3)
                             etMax = row.lap.S3;
@@ -116,7 +113,7 @@ namespace rF2ReplayOffice.VcrMerge
                     // and etMax 32 + 61 = 93.
                     float maxS1 = 0f;
                     float maxFirstSector = 0f;
-                    foreach (LapRow row in lapsToWrite)
+                    foreach (LapItem row in lapsToWrite)
                     {
                         if (maxS1 < row.lap.S1)
                             maxS1 = row.lap.S1;
@@ -129,7 +126,7 @@ namespace rF2ReplayOffice.VcrMerge
                     // Same scheme as S1, using S2 and the longest last sector.
                     float maxS2 = 0f;
 					float maxLastSector = 0f;
-                    foreach (LapRow row in lapsToWrite)
+                    foreach (LapItem row in lapsToWrite)
                     {
                         if (maxS2 < row.lap.S2)
                             maxS2 = row.lap.S2;
@@ -139,7 +136,7 @@ namespace rF2ReplayOffice.VcrMerge
                     etMax = maxS2 + maxLastSector;
                     firstTime = maxS2;
 				} else if ( synchro == CarSynchronization.S3 ) {
-                    foreach (LapRow row in lapsToWrite)
+                    foreach (LapItem row in lapsToWrite)
                     {
                         if (etMax < row.lap.S3)
                             etMax = row.lap.S3;
@@ -156,7 +153,7 @@ namespace rF2ReplayOffice.VcrMerge
                 // and save Driver informations
                 for (int i = 0; i < lapsToWrite.Count; i++)
                 {
-                    LapRow row = lapsToWrite[i];
+                    LapItem row = lapsToWrite[i];
                     // first write the drivers
                     row.fileMarker = new FileMarker();
                     row.fileMarker.newDriverId = i;
@@ -231,7 +228,7 @@ namespace rF2ReplayOffice.VcrMerge
                 // earlier MODE-type event per car may be gathered for the opening slice.
                 for (int i = 0; i < lapsToWrite.Count; i++)
                 {
-                    LapRow row = lapsToWrite[i];
+                    LapItem row = lapsToWrite[i];
                     goToFirstLocTimeSlicePosition(row, unzippedVCRs[row.vcr], synchro, firstTime, newEventList);
                 }
 
@@ -242,7 +239,7 @@ namespace rF2ReplayOffice.VcrMerge
                 // so equal times keep the selection order.
                 for (int i = 0; i < lapsToWrite.Count; i++)
                 {
-                    LapRow row = lapsToWrite[i];
+                    LapItem row = lapsToWrite[i];
                     LapInfo info = new LapInfo();
                     info.time = row.lap.S3;
                     info.driverId = (byte)row.fileMarker.newDriverId;
@@ -314,7 +311,7 @@ namespace rF2ReplayOffice.VcrMerge
                     // collect all events from all cars until the EventTime 
                     for (int i = 0; i < lapsToWrite.Count; i++)
                     {
-                        LapRow row = lapsToWrite[i];
+                        LapItem row = lapsToWrite[i];
                         // collect all laps to write
                         Slice slice = collectNextEvents(row, unzippedVCRs[row.vcr], synchro, firstTime);
                         if (slice != null)
@@ -439,7 +436,7 @@ namespace rF2ReplayOffice.VcrMerge
         /// <param name="synchroMode">how to syncrhonize the cars</param>
         /// <param name="synchroPointET">exact synchronisation ET</param>
         /// <returns>Bytes array if data. Null if no more data</returns> 
-        private static Slice collectNextEvents(LapRow row, string unzippedVCR, CarSynchronization synchroMode, float synchroPointET)
+        private static Slice collectNextEvents(LapItem row, string unzippedVCR, CarSynchronization synchroMode, float synchroPointET)
         {
             // offset to apply to this lap
             float timeOffset = 0;
@@ -586,7 +583,7 @@ namespace rF2ReplayOffice.VcrMerge
         /// <param name="synchroMode">how to syncrhonize the cars</param>
         /// <param name="synchroPointET">exact syncrhonisation ET</param>
         /// <param name="newEventList">where to add the initial one</param>
-        private static void goToFirstLocTimeSlicePosition(LapRow row, string unzippedVCR, CarSynchronization synchroMode, float synchroPointET, List<byte[]> newEventList)
+        private static void goToFirstLocTimeSlicePosition(LapItem row, string unzippedVCR, CarSynchronization synchroMode, float synchroPointET, List<byte[]> newEventList)
         {
             // when did the lap started
             float timeToStart = 0f;
