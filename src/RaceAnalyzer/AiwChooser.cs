@@ -175,7 +175,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 File.Delete(txtAIW.Text + "\\" + replayHeader.aiw);
             }
 
-            String modMgrCmd = "\"" + txtModMgr.Text + "\"";
+            String modMgrCmd = txtModMgr.Text;
             String aiwArg = "\"" + (replayHeader.aiw ?? "").Replace("\"", "").TrimEnd('\\') + "\"";
 
             for (int i = 0; i < filesList.Length; i++)
