@@ -1675,15 +1675,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 					{
 						maxSync = lapItem.laptimeAtSynchroPoint;
 					}
-
-					// maxAfterSync only grows across the loop, so the last lap sees the largest
-					// remainder. This keeps replayDuration at least maxSync plus the longest
-					// remainder.
-					if (lapItem.laptimeAtSynchroPoint + maxAfterSync > replayDuration)
-					{
-						replayDuration = lapItem.laptimeAtSynchroPoint + maxAfterSync;
-					}
 				}
+				replayDuration = maxSync + maxAfterSync;
 
 				foreach (LapItem lap in displayedLaps)
 				{

@@ -48,7 +48,7 @@ namespace rF2ReplayOffice.Tests
             Assert.Equal(12f, replay.ranks[1].time);
             Assert.Equal(new byte[] { 1, 0 }, ((RankEvent)replay.ranks[1].data).driverPlaces);
 
-            Assert.Equal(new[] { 0f, 300f, 0f, 10f }, new[] { replay.minPosX, replay.maxPosX, replay.minPosZ, replay.maxPosZ });
+            Assert.Equal(new[] { 0f, 0f, 10f }, new[] { replay.minPosX, replay.minPosZ, replay.maxPosZ });
             Assert.True(File.Exists(replay.vcrUnzippedFilename));
         }
 

@@ -16,15 +16,19 @@ namespace rF2ReplayOffice.Tests
         public int declaredDrivers = -1;
 
         /// <summary>
-        /// Two drivers over 30 s in 0.5 s slices. "Fast" (id 0) crosses the line at 10, 20 and
-        /// 29 s (laps of 10 and 9 s, sectors 3 + 3 s in), "Slow" (id 1) at 11 and 22.5 s (lap
-        /// 11.5 s); Slow takes the lead at 12 s. Fast drives along x at 10 m/s on z = 0, Slow at
-        /// 9 m/s on z = 10.
+        /// Two drivers over 30 s in 0.5 s slices, on a 100 m "lap" along x that each car runs
+        /// 0-30 m in sector 1, 30-60 m in sector 2 and 60-100 m in sector 3. "Fast" (id 0, z = 0)
+        /// crosses the line at 10, 20 and 29 s: lap 2 (10-20 s) with S1 3, S2 6, lap 3 (20-29 s)
+        /// with S1 5, S2 6. "Slow" (id 1, z = 10) crosses at 11 and 22.5 s: lap 2 with S1 4, S2 7.
+        /// Slow takes the lead at 12 s.
         /// </summary>
         public static ReplayBuilder Race()
         {
             ReplayBuilder race = new ReplayBuilder().Driver("Fast").Driver("Slow");
-            float[][] lines = { new float[] { 10, 20, 29 }, new float[] { 11, 22.5f } };
+            // start, S1, S2 and end of each complete lap
+            float[][][] laps = {
+                new[] { new float[] { 10, 13, 16, 20 }, new float[] { 20, 25, 26, 29 } },
+                new[] { new float[] { 11, 15, 18, 22.5f } } };
             for (int i = 0; i <= 60; i++)
             {
                 float t = i * 0.5f;
@@ -33,15 +37,22 @@ namespace rF2ReplayOffice.Tests
                 if (t == 12) blocks.Add(Rank(1, 0));
                 for (int d = 0; d < 2; d++)
                 {
-                    float lapStart = 0;
-                    for (int l = 0; l < lines[d].Length; l++)
+                    float[] first = laps[d][0], last = laps[d][laps[d].Length - 1];
+                    float x = t < first[0] ? 100 * t / first[0] : 10 * (t - last[3]);
+                    foreach (float[] lap in laps[d])
                     {
-                        if (t == lines[d][l]) blocks.Add(Checkpoint(d, t, l + 1, 0));
-                        if (t >= lines[d][l]) lapStart = lines[d][l];
+                        if (t == lap[0]) blocks.Add(Checkpoint(d, t, 1, 0));
+                        if (t == lap[1]) blocks.Add(Checkpoint(d, t, 1, 1));
+                        if (t == lap[2]) blocks.Add(Checkpoint(d, t, 1, 2));
+                        if (t >= lap[0] && t < lap[3])
+                        {
+                            x = t < lap[1] ? 30 * (t - lap[0]) / (lap[1] - lap[0])
+                                : t < lap[2] ? 30 + 30 * (t - lap[1]) / (lap[2] - lap[1])
+                                : 60 + 40 * (t - lap[2]) / (lap[3] - lap[2]);
+                        }
                     }
-                    if (lapStart > 0 && t == lapStart + 3) blocks.Add(Checkpoint(d, t, 0, 1));
-                    if (lapStart > 0 && t == lapStart + 6) blocks.Add(Checkpoint(d, t, 0, 2));
-                    blocks.Add(Telemetry(d, t * (10 - d), d * 10, 36 * (10 - d)));
+                    if (t == last[3]) blocks.Add(Checkpoint(d, t, 2, 0));
+                    blocks.Add(Telemetry(d, x, d * 10, 36 * (10 - d)));
                 }
                 race.Slice(t, blocks.ToArray());
             }
