@@ -4,6 +4,9 @@ using System.IO;
 using System.IO.Compression;
 using System.Text;
 
+// The tests drive forms, which share one message loop under Mono: run them one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace rF2ReplayOffice.Tests
 {
     /// <summary>
