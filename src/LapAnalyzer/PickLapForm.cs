@@ -8,7 +8,7 @@ namespace rF2ReplayOffice.LapAnalyzer
 {
     /// <summary>
     /// Lists the laps of a replay (of one driver, or of all when driver is null) and hands the
-    /// chosen ones to the Lap Analyzer. Only laps with a start slice can be read from their start.
+    /// chosen ones to the Lap Analyzer. Only complete laps with a start slice can be read from their start.
     /// </summary>
     public class PickLapForm : Form
     {
@@ -28,7 +28,7 @@ namespace rF2ReplayOffice.LapAnalyzer
                 }
                 foreach (Lap lap in lapsByDriver.Value)
                 {
-                    if (lap.startSlicePosInFile < 0)
+                    if (lap.startSlicePosInFile < 0 || lap.S3 < 0)
                     {
                         continue;
                     }
@@ -38,7 +38,7 @@ namespace rF2ReplayOffice.LapAnalyzer
                         TimingUtil.timingToString(lap.S1),
                         TimingUtil.timingToString(lap.S2 - lap.S1),
                         TimingUtil.timingToString(lap.S3 - lap.S2),
-                        lap.S3 < 0 ? "Incomplete" : TimingUtil.timingToString(lap.S3) });
+                        TimingUtil.timingToString(lap.S3) });
                     item.Tag = new KeyValuePair<byte, Lap>(lapsByDriver.Key, lap);
                     lvLaps.Items.Add(item);
                 }
