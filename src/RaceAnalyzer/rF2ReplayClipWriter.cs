@@ -84,6 +84,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                     // Each clip starts 1 ms after the end of the previous one, so two slices never
                     // share a time.
                     lastWrittenET = lastAccEndAt + 0.001f;
+                    clip.NewTime = lastWrittenET;
 
                     sender.SetProgress(0, "Writing clip: " + clip.Title);                    
 
