@@ -1,12 +1,7 @@
-// Stand-in for rFactor 2's ModMgr.exe, used by the track chooser (AiwChooser) where rFactor 2 is
-// not installed. It only does what the chooser asks of ModMgr.exe, with the same command line:
-//
-//     ModMgr.exe -x"<mas file>" "<file name>" -o"<output folder>"
-//
-// It opens the MAS file as a zip archive, writes the entry whose name matches <file name>
-// (ignoring case, with or without a folder inside the archive) to <output folder>\<file name>,
-// and exits 0. Exit codes: 1 bad command line, 2 the archive can't be read, 3 the archive has no
-// such file, 4 the file can't be written.
+// Stand-in for rFactor 2's ModMgr.exe, which the track chooser (AiwChooser) starts to take a
+// file out of a track's MAS files: ModMgr.exe -x"<mas file>" "<file name>" -o"<output folder>".
+// It reads the MAS file as a zip archive and writes the entry of that name into the folder; it
+// exits 0 when the archive has no such entry, and fails when the archive can't be read.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -22,11 +17,11 @@ namespace ModMgr
             string outputFolder = null;
             foreach (string arg in args)
             {
-                if (arg.StartsWith("-x", StringComparison.OrdinalIgnoreCase))
+                if (arg.StartsWith("-x"))
                 {
                     masFile = arg.Substring(2).Trim('"');
                 }
-                else if (arg.StartsWith("-o", StringComparison.OrdinalIgnoreCase))
+                else if (arg.StartsWith("-o"))
                 {
                     outputFolder = arg.Substring(2).Trim('"');
                 }
@@ -35,74 +30,16 @@ namespace ModMgr
                     fileName = arg.Trim('"');
                 }
             }
-            if (string.IsNullOrEmpty(masFile) || string.IsNullOrEmpty(fileName) || string.IsNullOrEmpty(outputFolder))
+            using (ZipArchive archive = ZipFile.OpenRead(masFile))
             {
-                Console.Error.WriteLine("Usage: ModMgr.exe -x\"<mas file>\" \"<file name>\" -o\"<output folder>\"");
-                return 1;
-            }
-
-            ZipArchive archive;
-            try
-            {
-                archive = ZipFile.OpenRead(masFile);
-            }
-            catch (Exception e)
-            {
-                Console.Error.WriteLine("Cannot read " + masFile + ": " + e.Message);
-                return 2;
-            }
-
-            using (archive)
-            {
-                string wantedPath = fileName.Replace('\\', '/');
-                string wantedName = Path.GetFileName(wantedPath);
-                ZipArchiveEntry found = null;
-                try
+                foreach (ZipArchiveEntry entry in archive.Entries)
                 {
-                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    if (string.Equals(entry.Name, fileName, StringComparison.OrdinalIgnoreCase))
                     {
-                        string entryPath = entry.FullName.Replace('\\', '/');
-                        if (string.Equals(entryPath, wantedPath, StringComparison.OrdinalIgnoreCase))
-                        {
-                            found = entry;
-                            break;
-                        }
-                        if (found == null && string.Equals(Path.GetFileName(entryPath), wantedName, StringComparison.OrdinalIgnoreCase))
-                        {
-                            found = entry;
-                        }
+                        entry.ExtractToFile(Path.Combine(outputFolder, fileName), true);
+                        Console.WriteLine("Extracted " + fileName + " from " + masFile);
                     }
                 }
-                catch (Exception e)
-                {
-                    Console.Error.WriteLine("Cannot read " + masFile + ": " + e.Message);
-                    return 2;
-                }
-                if (found == null)
-                {
-                    Console.Error.WriteLine(fileName + " not found in " + masFile);
-                    return 0;
-                }
-
-                // Written under the name the caller asked for, so that it finds the file on a
-                // case-sensitive file system too.
-                string target = Path.Combine(outputFolder, wantedName);
-                try
-                {
-                    Directory.CreateDirectory(outputFolder);
-                    found.ExtractToFile(target, true);
-                }
-                catch (InvalidDataException e)
-                {
-                    Console.Error.WriteLine("Cannot read " + found.FullName + " in " + masFile + ": " + e.Message);
-                    return 2;
-                }
-                catch (Exception e)
-                {
-                    Console.Error.WriteLine("Cannot write " + target + ": " + e.Message);
-                    return 4;
-                }
-                Console.WriteLine("Extracted " + found.FullName + " from " + masFile + " to " + target);
             }
             return 0;
         }
