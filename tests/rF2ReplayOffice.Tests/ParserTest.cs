@@ -83,5 +83,13 @@ namespace rF2ReplayOffice.Tests
             Assert.Empty(replay.driverLaps);
             Assert.Empty(replay.ranks);
         }
+
+        [Fact]
+        public void TimesAreWrittenToTheMillisecond()
+        {
+            Assert.Equal("15.400", TimingUtil.timingToString(31.5f - 16.1f));
+            Assert.Equal("1:12.050", TimingUtil.timingToString(72.05f));
+            Assert.Equal("0:01:15.005", TimingUtil.timingToString(75.005f, false, true, true));
+        }
     }
 }
