@@ -216,7 +216,7 @@ namespace GraphLib
                 {
                     DataSource src = labelled[c];
                     float dy = GridStep(src.gridDistanceY, maxY - minY, pane.Height);
-                    double origin = IsFinite(src.gridOriginY) ? src.gridOriginY : 0;
+                    double origin = src.gridOriginY;
                     float labelRight = pane.Left - 4 - c * (columnWidth + 4);
                     using (var labelBrush = new SolidBrush(colouredLabels ? src.GraphColor : ForeColor))
                     {
@@ -270,8 +270,6 @@ namespace GraphLib
             for (int i = 0; i < samples.Length; i += step)
             {
                 DataPoint s = samples[i];
-                if (!IsFinite(s.x) || !IsFinite(s.y))
-                    continue;
                 var p = new PointF(MapX(s.x, pane, spanX), MapY(s.y, pane, minY, maxY));
                 if (s.x < startX)
                 {
@@ -305,8 +303,6 @@ namespace GraphLib
             {
                 float lo = Math.Min(src.displayRangeYMin, src.displayRangeYMax);
                 float hi = Math.Max(src.displayRangeYMin, src.displayRangeYMax);
-                if (!IsFinite(lo) || !IsFinite(hi))
-                    continue;
                 min = Math.Min(min, lo);
                 max = Math.Max(max, hi);
             }
@@ -328,7 +324,7 @@ namespace GraphLib
         /// </summary>
         private static float GridStep(float distance, float span, int pixels)
         {
-            if (!(distance > 0) || !IsFinite(distance))
+            if (!(distance > 0))
                 distance = Math.Abs(Utilities.MostSignificantDigit(span));
             if (!(distance > 0))
                 distance = span;
@@ -339,23 +335,12 @@ namespace GraphLib
 
         private float MapX(float x, Rectangle pane, float spanX)
         {
-            return Clamp(pane.Left + (x - startX) / spanX * pane.Width);
+            return pane.Left + (x - startX) / spanX * pane.Width;
         }
 
         private static float MapY(float y, Rectangle pane, float minY, float maxY)
         {
-            return Clamp(pane.Bottom - (y - minY) / (maxY - minY) * pane.Height);
-        }
-
-        // Keeps far-off points within what GDI+ can draw.
-        private static float Clamp(float pixel)
-        {
-            return Math.Max(-100000f, Math.Min(100000f, pixel));
-        }
-
-        private static bool IsFinite(float value)
-        {
-            return !float.IsNaN(value) && !float.IsInfinity(value);
+            return pane.Bottom - (y - minY) / (maxY - minY) * pane.Height;
         }
 
         /// <summary>
