@@ -60,10 +60,18 @@ namespace rF2ReplayOffice.RaceAnalyzer
         {
             while (!_stop)
             {
-                if (awaitingCalls.Count > 0)
+                // setTime changes the queue on the UI thread: a call is taken under its lock.
+                CallArg call = null;
+                lock (awaitingCalls)
                 {
-                    CallArg call = awaitingCalls[0];
-                    awaitingCalls.RemoveAt(0);
+                    if (awaitingCalls.Count > 0)
+                    {
+                        call = awaitingCalls[0];
+                        awaitingCalls.RemoveAt(0);
+                    }
+                }
+                if (call != null)
+                {
                     // Uses the latest requested time, not the time the call was queued at. Calls
                     // for an older time end early in collectLapDataFor.
                     collectLapsAt(_requestedTime, call);
@@ -105,7 +113,10 @@ namespace rF2ReplayOffice.RaceAnalyzer
             // below is reloaded.
             if (dataNotYetAvailable)
             {
-                awaitingCalls.Clear();
+                lock (awaitingCalls)
+                {
+                    awaitingCalls.Clear();
+                }
                 hasSL = true;
             }
             
@@ -218,13 +229,16 @@ namespace rF2ReplayOffice.RaceAnalyzer
 
             // A full reload restarts the queue for this time, so partial calls from an earlier
             // request are discarded.
-            if (hasSL)
+            lock (awaitingCalls)
             {
-                _requestedTime = timeInReplay;
-                awaitingCalls.Clear();
-            }
+                if (hasSL)
+                {
+                    _requestedTime = timeInReplay;
+                    awaitingCalls.Clear();
+                }
 
-            awaitingCalls.AddRange(calls);
+                awaitingCalls.AddRange(calls);
+            }
         }
 
 
