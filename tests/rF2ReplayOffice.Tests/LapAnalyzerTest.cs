@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using rF2ReplayOffice.LapAnalyzer;
 using rF2ReplayOffice.Replay;
 using rF2ReplayOffice.Util;
@@ -92,6 +93,76 @@ namespace rF2ReplayOffice.Tests
             Synchronize(form, rF2ReplayLapsWriter.CarSynchronization.Location);
             Assert.Equal(new[] { 0f, -2f, -1f }, form.displayedLaps.Select(l => l.AddedTimeOffset));
             Assert.Equal(12.5f, form.displayedLaps[0].replayDurationSynchroLoc);
+            form.Close();
+        }
+
+        [Fact]
+        public void MainWindowButtonsOpenTheAnalyzers()
+        {
+            Form1 main = new Form1();
+            main.Show();
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            Call(main, "btLapAnalyzer_Click", null, EventArgs.Empty);
+            Call(main, "btRaceAnalyzer_Click", null, EventArgs.Empty);
+
+            Form[] opened = Application.OpenForms.Cast<Form>().Except(before).ToArray();
+            Assert.Equal(new[] { typeof(LapAnalyzerForm), typeof(RaceAnalyzer.RaceAnalyzer) }, opened.Select(f => f.GetType()));
+            foreach (Form form in opened)
+            {
+                form.Close();
+            }
+            main.Close();
+        }
+
+        [Fact]
+        public void ClickOnACarSelectsItsLapAndZoomInThenOutGivesTheViewBack()
+        {
+            LapAnalyzerForm form = AddLaps("map.Vcr", 2);
+            double zoom = Get<double>(form, "zoom");
+            int offsetX = Get<int>(form, "offsetX"), offsetY = Get<int>(form, "offsetY");
+
+            // At time 0 Slow's car stands at the start of its lap, x = 0, z = 10.
+            int x = -offsetX + (int)((0 - Get<float>(form, "minPosX")) * zoom);
+            int y = -offsetY + (int)((Get<float>(form, "maxPosZ") - 10) * zoom);
+            Call(form, "pnDrawing_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            DataGridView table = Get<DataGridView>(form, "tableLaps");
+            Assert.Equal(new[] { "Slow" }, table.SelectedRows.Cast<DataGridViewRow>().Select(r => ((LapItem)r.DataBoundItem).Driver));
+
+            // The selection scrolls the view to keep the car visible.
+            offsetX = Get<int>(form, "offsetX");
+            offsetY = Get<int>(form, "offsetY");
+            Call(form, "btZoomView_Click", null, EventArgs.Empty);
+            Call(form, "pnDrawing_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            Assert.Equal(zoom * 1.25, Get<double>(form, "zoom"), 6);
+            Call(form, "pnDrawing_MouseClick", null, new MouseEventArgs(MouseButtons.Right, 1, x, y, 0));
+            Assert.Equal(zoom, Get<double>(form, "zoom"), 6);
+            Assert.InRange(Get<int>(form, "offsetX"), offsetX - 1, offsetX + 1);
+            Assert.InRange(Get<int>(form, "offsetY"), offsetY - 1, offsetY + 1);
+            form.Close();
+        }
+
+        [Fact]
+        public void PlayAndRewindStepByTheSpeedAndBeginAndEndJumpToTheEnds()
+        {
+            LapAnalyzerForm form = AddLaps("playback.Vcr", 2);
+            TrackBar trackBar = Get<TrackBar>(form, "trackBar1");
+            int start = trackBar.Value;
+
+            Call(form, "x2ToolStripMenuItem_Click", null, EventArgs.Empty);
+            Call(form, "btPlay_Click", null, EventArgs.Empty);
+            Call(form, "timerAnimation_Tick", null, EventArgs.Empty);
+            Assert.Equal(start + 8, trackBar.Value);
+            Assert.Equal((start + 8) / 100f, Get<float>(form, "time"), 4);
+
+            Call(form, "btRewind_Click", null, EventArgs.Empty);
+            Call(form, "timerAnimation_Tick", null, EventArgs.Empty);
+            Assert.Equal(start, trackBar.Value);
+
+            Call(form, "btEnd_Click", null, EventArgs.Empty);
+            Assert.Equal(trackBar.Maximum, trackBar.Value);
+            Assert.False(Get<Timer>(form, "timerAnimation").Enabled);
+            Call(form, "btBegin_Click", null, EventArgs.Empty);
+            Assert.Equal(trackBar.Minimum, trackBar.Value);
             form.Close();
         }
 
