@@ -17,7 +17,7 @@ namespace GraphLib
 
             if (fValue > 1)
             {
-                while (retval < fValue) retval *= 10;
+                while (retval <= fValue) retval *= 10;
                 return (int)(fSignDigit * retval / 10);
             }
             else

@@ -418,6 +418,7 @@ namespace rF2ReplayOffice.LapAnalyzer
 			}
 			else if (dr == DialogResult.Abort)
 			{
+				inLapTableRefresh = false;
 				this.Invoke(new MethodInvoker(delegate
 				{
 					foreach (LapItem lapItem in laps)
@@ -523,7 +524,7 @@ namespace rF2ReplayOffice.LapAnalyzer
 				}
 			}
 			inLapTableRefresh = false;
-			tableLaps_SelectionChanged(null, null);
+			this.Invoke(new MethodInvoker(delegate { tableLaps_SelectionChanged(null, null); }));
 		}
 
 		private void LapAnalyzerForm_Shown(object sender, EventArgs e)
@@ -1252,11 +1253,11 @@ namespace rF2ReplayOffice.LapAnalyzer
 				}
 				else if (mouseMode == MouseMode.SynchroLoc)
 				{
-					float minCarPosX = displayedLaps[0].replay.minPosX;
-					float maxCarPosZ = displayedLaps[0].replay.maxPosZ;
+					float minCarPosX = minPosX;
+					float maxCarPosZ = maxPosZ;
 
-					// Turns the click into a world point with the inverse screen mapping. The
-					// bounds come from the first lap's replay.
+					// Turns the click into a world point with the inverse screen mapping, over
+					// the form-wide bounds the map is drawn with.
 					double worldX = minCarPosX + (e.X + offsetX) / zoom;
 					double worldY = maxCarPosZ - (e.Y + offsetY) / zoom;
 					synchroWorldX = worldX;

@@ -278,10 +278,9 @@ namespace rF2ReplayOffice.LapAnalyzer
               // as positive.
               float v = -100 * ((s.steerYaw - 512)/(512.0F));
               ds.Samples[i].y = v;
-              // Values are cut to whole numbers by the int casts. A minimum of -37.8 therefore
-              // becomes -37, and a fractional extreme can sit just outside the display range.
-              minSteer = (int)Math.Min(v, minSteer);
-              maxSteer = (int)Math.Max(v, maxSteer);
+              // Values are widened to whole numbers, so a minimum of -37.8 becomes -38.
+              minSteer = (int)Math.Floor(Math.Min(v, minSteer));
+              maxSteer = (int)Math.Ceiling(Math.Max(v, maxSteer));
             }
             ds.GraphColor = lapItem.Color;
           }

@@ -83,9 +83,8 @@ namespace rF2ReplayOffice.LapAnalyzer
                         if (reader.Position == lastHeader.sessionInfoPosition)
                         {
                             byte header = br.ReadByte();
-                            // Subtraction binds tighter than &, so this is header & (128 - header)
-                            // & (15 - header). It is not a mask of bits 7 and 0-3.
-                            header = (byte)(header - header & 128 - header & 15);
+                            // Clears bit 7 and bits 0-3.
+                            header = (byte)(header - (header & 128) - (header & 15));
                             writer.Write(header);
                         }
                         else

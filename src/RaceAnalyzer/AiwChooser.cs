@@ -187,6 +187,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 Process rf2Proc = Process.Start(modMgrCmd, modCmdArg);
                 rf2Proc.WaitForExit();
                 int exitCode = rf2Proc.ExitCode;
+                rf2Proc.Dispose();
                 if (exitCode != 0)
                 {
                     MessageBox.Show("Error extracted AIW, ModMgr.exe exited with code: " + exitCode);

@@ -167,16 +167,20 @@ namespace rF2ReplayOffice.RaceAnalyzer
                         // cached next lap becomes current, so only the new next lap must be read.
                         if (!dataNotYetAvailable && driverLapLocations.nextLap != null && nextLapStart <= timeInReplay && timeInReplay <= driverLapLocations.nextLap.lastLocAt)
                         {
-                            driverLapLocations.previousLap = driverLapLocations.lap;
-                            driverLapLocations.previousLocations.Clear();
-                            driverLapLocations.previousLocations.AddRange(driverLapLocations.locations);
-                            driverLapLocations.previousDriverMessage = driverLapLocations.driverMessage;
+                            // Waits for the worker to finish a lap it is reading for this driver.
+                            lock (driverLapLocations)
+                            {
+                                driverLapLocations.previousLap = driverLapLocations.lap;
+                                driverLapLocations.previousLocations.Clear();
+                                driverLapLocations.previousLocations.AddRange(driverLapLocations.locations);
+                                driverLapLocations.previousDriverMessage = driverLapLocations.driverMessage;
 
-                            driverLapLocations.lap = driverLapLocations.nextLap;
-                            driverLapLocations.locations.Clear();
-                            driverLapLocations.locations.AddRange(driverLapLocations.nextLocations);
-                            driverLapLocations.driverMessage = driverLapLocations.nextDriverMessage;
-                            item.Message = driverLapLocations.driverMessage;
+                                driverLapLocations.lap = driverLapLocations.nextLap;
+                                driverLapLocations.locations.Clear();
+                                driverLapLocations.locations.AddRange(driverLapLocations.nextLocations);
+                                driverLapLocations.driverMessage = driverLapLocations.nextDriverMessage;
+                                item.Message = driverLapLocations.driverMessage;
+                            }
 
                             CallArg call = new CallArg();
                             call.lapLocs = driverLapLocations;
@@ -185,16 +189,19 @@ namespace rF2ReplayOffice.RaceAnalyzer
                         }
                         else if (!dataNotYetAvailable && driverLapLocations.previousLap != null && lastLapStart <= timeInReplay && timeInReplay <= driverLapLocations.previousLap.lastLocAt)
                         {
-                            driverLapLocations.nextLap = driverLapLocations.lap;
-                            driverLapLocations.nextLocations.Clear();
-                            driverLapLocations.nextLocations.AddRange(driverLapLocations.locations);
-                            driverLapLocations.nextDriverMessage = driverLapLocations.driverMessage;
+                            lock (driverLapLocations)
+                            {
+                                driverLapLocations.nextLap = driverLapLocations.lap;
+                                driverLapLocations.nextLocations.Clear();
+                                driverLapLocations.nextLocations.AddRange(driverLapLocations.locations);
+                                driverLapLocations.nextDriverMessage = driverLapLocations.driverMessage;
 
-                            driverLapLocations.lap = driverLapLocations.previousLap;
-                            driverLapLocations.locations.Clear();
-                            driverLapLocations.locations.AddRange(driverLapLocations.previousLocations);
-                            driverLapLocations.driverMessage = driverLapLocations.previousDriverMessage;
-                            item.Message = driverLapLocations.driverMessage;
+                                driverLapLocations.lap = driverLapLocations.previousLap;
+                                driverLapLocations.locations.Clear();
+                                driverLapLocations.locations.AddRange(driverLapLocations.previousLocations);
+                                driverLapLocations.driverMessage = driverLapLocations.previousDriverMessage;
+                                item.Message = driverLapLocations.driverMessage;
+                            }
 
                             CallArg call = new CallArg();
                             call.lapLocs = driverLapLocations;
@@ -252,7 +259,11 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 BinaryReader br = lastReplayParsed.contextData.binaryReader;
 
                 log.Debug("Need to collect "+call.collectType+" for " + call.lapLocs.driverItem.Name+" at "+timeInReplay);
-                collectLapDataFor(call.lapLocs.driverItem, timeInReplay, call.lapLocs, fs, br,call.collectType);
+                // setTime shifts a driver's laps under the same lock.
+                lock (call.lapLocs)
+                {
+                    collectLapDataFor(call.lapLocs.driverItem, timeInReplay, call.lapLocs, fs, br,call.collectType);
+                }
             }
             catch (ObjectDisposedException) { }
             return;
@@ -284,8 +295,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 {
                     newLocations = locToUpdate.previousLocations;
                     int find = lastReplayParsed.driverLaps[driver.id].IndexOf(locToUpdate.lap);
-                    // IndexOf gives -1 when the lap is not in the list. "find > 0" then leaves no
-                    // previous lap, but the next-lap check below takes index 0.
+                    // IndexOf gives -1 when the lap is not in the list, which leaves no previous lap.
                     if (find>0)
                     {
                         result = lastReplayParsed.driverLaps[driver.id][find-1];                        
@@ -295,7 +305,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 {
                     newLocations = locToUpdate.nextLocations;
                     int find = lastReplayParsed.driverLaps[driver.id].IndexOf(locToUpdate.lap);
-                    if (find <lastReplayParsed.driverLaps[driver.id].Count-1)
+                    if (find != -1 && find <lastReplayParsed.driverLaps[driver.id].Count-1)
                     {
                         result = lastReplayParsed.driverLaps[driver.id][find + 1]; 
                     }

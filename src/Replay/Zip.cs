@@ -13,9 +13,9 @@ namespace rF2ReplayOffice.Replay
         private static byte[] unzippedStart = { 0x2f, 0x2f, 0x5b, 0x5b, 0x67, 0x4d, 0x62 };
         public static void Unzip(String vcrfile,String outfile)
         {
-            // The reader is closed before File.Copy runs, so the source is no longer held open
-            // when it is copied.
-            using (FileStream vcrfs = new FileStream(vcrfile, FileMode.Open, FileAccess.ReadWrite))
+            // The reader only reads and lets others read, so File.Copy can open the source while it
+            // is held.
+            using (FileStream vcrfs = new FileStream(vcrfile, FileMode.Open, FileAccess.Read))
             using (BinaryReader br = new BinaryReader(vcrfs))
             {
                 // A file shorter than seven bytes yields fewer bytes, fails this match and goes on
@@ -26,7 +26,7 @@ namespace rF2ReplayOffice.Replay
                     return;
                 }
             }
-            SevenZipExtractor vcrDataFile = new SevenZipExtractor(vcrfile);
+            using (SevenZipExtractor vcrDataFile = new SevenZipExtractor(vcrfile))
             using (FileStream outfiles = new FileStream(outfile, FileMode.Create, FileAccess.ReadWrite))
             {
                 // Only the first entry of the archive is extracted; the output file is created or

@@ -12,7 +12,7 @@ namespace SevenZip
         GZip
     }
 
-    public class SevenZipExtractor
+    public class SevenZipExtractor : System.IDisposable
     {
         private string archiveFile;
 
@@ -27,6 +27,11 @@ namespace SevenZip
             {
                 archive.Entries.Where(entry => !entry.IsDirectory).ElementAt(index).WriteTo(stream);
             }
+        }
+
+        // Each extraction opens and closes the archive itself, so nothing is left to release.
+        public void Dispose()
+        {
         }
     }
 

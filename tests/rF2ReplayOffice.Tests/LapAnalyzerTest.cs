@@ -87,10 +87,13 @@ namespace rF2ReplayOffice.Tests
             Assert.Equal(new[] { 0f, -2f, -1f }, form.displayedLaps.Select(l => l.AddedTimeOffset));
             Assert.Equal(12.5f, Get<float>(form, "replayDuration"));
 
-            // (30, 5) lies beside every car's S1 point
-            Set(form, "synchroWorldX", 30.0);
-            Set(form, "synchroWorldY", 5.0);
-            Synchronize(form, rF2ReplayLapsWriter.CarSynchronization.Location);
+            // A click on (30, 5), beside every car's S1 point, on a map whose bounds a track
+            // widened to x = -50
+            Set(form, "minPosX", -50f);
+            Set(form, "zoom", 1.0);
+            Call(form, "btSynchroLoc_Click", null, EventArgs.Empty);
+            int x = 80 - Get<int>(form, "offsetX"), y = (int)Get<float>(form, "maxPosZ") - 5 - Get<int>(form, "offsetY");
+            Call(form, "pnDrawing_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
             Assert.Equal(new[] { 0f, -2f, -1f }, form.displayedLaps.Select(l => l.AddedTimeOffset));
             Assert.Equal(12.5f, form.displayedLaps[0].replayDurationSynchroLoc);
             form.Close();

@@ -29,6 +29,9 @@ namespace rF2ReplayOffice.Tests
             Assert.Equal(new[] { true, false }, new[] { fast.Active, slow.Active });
             chart.Close();
             form.Close();
+
+            // The grid step of a span that is a power of ten is that span.
+            Assert.Equal(1000f, Utilities.MostSignificantDigit(1000f));
         }
     }
 }

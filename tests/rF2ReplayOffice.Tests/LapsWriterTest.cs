@@ -1,3 +1,4 @@
+using System.IO;
 using rF2ReplayOffice.LapAnalyzer;
 using rF2ReplayOffice.Replay;
 using Xunit;
@@ -23,6 +24,8 @@ namespace rF2ReplayOffice.Tests
             Assert.Equal(new[] { "Fast", "Slow" }, new[] { start.drivers[0].name, start.drivers[1].name });
             Assert.Equal(new[] { 0f, 9f, 0f, 11.5f }, new[] { start.driverLaps[0][1].startAt, start.driverLaps[0][1].S3, start.driverLaps[1][1].startAt, start.driverLaps[1][1].S3 });
             Assert.Equal(11.5f, start.header.endET);
+            // The session byte keeps bits 4-6 of the source's 0xFA.
+            Assert.Equal(0x70, File.ReadAllBytes(start.vcrUnzippedFilename)[start.header.sessionInfoPosition]);
 
             // Fast reaches S1 after 5 s, Slow after 4 s: Slow starts 1 s later
             ReplayContent<IContextData> s1 = WriteAndParse(form, "written_s1.Vcr", rF2ReplayLapsWriter.CarSynchronization.S1);

@@ -1,4 +1,5 @@
 using System.IO;
+using rF2ReplayOffice.RaceAnalyzer;
 using rF2ReplayOffice.Replay;
 using rF2ReplayOffice.Replay.Entity;
 using rF2ReplayOffice.Replay.Entity.Event;
@@ -85,11 +86,26 @@ namespace rF2ReplayOffice.Tests
         }
 
         [Fact]
+        public void RankBlocksLongerThanTheDriverCountGiveTheDriversPlaces()
+        {
+            byte[] raceRank = new byte[21 + 3];
+            raceRank[21] = 1;
+            raceRank[23] = 7;
+            string file = ReplayBuilder.Race().Slice(30.5f, ReplayBuilder.Rank(0, 1, 7), ReplayBuilder.Block(3, 48, 255, raceRank)).WriteGzip("long_rank.Vcr");
+
+            ReplayContent<RaceContent> replay = RaceAnalyzerTest.ParseRace(file);
+
+            Assert.Equal(new byte[] { 0, 1 }, ((RankEvent)replay.ranks[2].data).driverPlaces);
+            Assert.Equal(new byte[] { 1, 0 }, ((RankEvent)replay.ranks[3].data).driverPlaces);
+        }
+
+        [Fact]
         public void TimesAreWrittenToTheMillisecond()
         {
             Assert.Equal("15.400", TimingUtil.timingToString(31.5f - 16.1f));
             Assert.Equal("1:12.050", TimingUtil.timingToString(72.05f));
             Assert.Equal("0:01:15.005", TimingUtil.timingToString(75.005f, false, true, true));
+            Assert.Equal("1:01:40.500", TimingUtil.timingToString(3700.5f, false, true, true));
         }
     }
 }

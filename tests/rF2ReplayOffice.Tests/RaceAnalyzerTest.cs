@@ -73,7 +73,7 @@ namespace rF2ReplayOffice.Tests
             {
                 List<Lap> laps = replay.driverLaps[locs.driverItem.driver.id];
                 int index = laps.IndexOf(locs.lap);
-                if (locs.previousLap != (index > 0 ? laps[index - 1] : null) || locs.nextLap != (index < laps.Count - 1 ? laps[index + 1] : null))
+                if (locs.previousLap != (index > 0 ? laps[index - 1] : null) || locs.nextLap != (index != -1 && index < laps.Count - 1 ? laps[index + 1] : null))
                 {
                     return false;
                 }

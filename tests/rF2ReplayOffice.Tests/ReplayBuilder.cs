@@ -160,7 +160,9 @@ namespace rF2ReplayOffice.Tests
             WriteString(w, "1.0", 2);
             WriteString(w, "abc", 2);
             WriteString(w, "C:\\rFactor2\\Installed\\Locations\\Test\\1.0", 2);
-            w.Write(new byte[69]);
+            byte[] session = new byte[69];
+            session[1] = 0xFA;
+            w.Write(session);
             w.Write(declaredDrivers >= 0 ? declaredDrivers : drivers.Count);
             for (int i = 0; i < drivers.Count; i++)
             {

@@ -64,7 +64,8 @@ namespace rF2ReplayOffice.Replay.Parser
 				}
 				String dateTime = ReplayFileUtil.readString(br, 4);
 				String aiw = ReplayFileUtil.readString(br, 4);
-				header.aiw = aiw;
+				// Only the file name is kept, as the track file is looked for inside a chosen folder.
+				header.aiw = aiw.Substring(aiw.Replace('\\', '/').LastIndexOf("/") + 1);
 
 				String OriginalTrackPath = null;
 				if (header.version >= 1.08f)
@@ -162,7 +163,7 @@ namespace rF2ReplayOffice.Replay.Parser
 					Int64 offSet;
 					for (int block = 0; block < numberOfBlockInThisSlice; block++)
 					{
-						if (handler.isTaskCanceled()) return uzipedVcr;
+						if (handler.isTaskCanceled()) break;
 						Int64 bp = br.ReadUInt32();
 						// Block header packs vehicle id in bits 0-7, body length in bits 8-16
 						// (0-511), event code in bits 17-22 and type in bits 29-31.
@@ -430,10 +431,9 @@ namespace rF2ReplayOffice.Replay.Parser
 									if (hasDifferent)
 									{
 										RankEvent rankEvent = new RankEvent();
-										// When bodyLength - 10 exceeds the driver count, BlockCopy
-										// throws because identity is shorter.
-										rankEvent.driverPlaces = new byte[bodyLength - 10];
-										System.Buffer.BlockCopy(identity, 0, rankEvent.driverPlaces, 0, bodyLength - 10);
+										// Only the tracked bytes, one per driver, are kept.
+										rankEvent.driverPlaces = new byte[Math.Min(bodyLength - 10, identity.Length)];
+										System.Buffer.BlockCopy(identity, 0, rankEvent.driverPlaces, 0, rankEvent.driverPlaces.Length);
 
 										ReplayEvent ev = new ReplayEvent(ReplayEvent.EventType.Rank);
 										ev.time = time;
@@ -463,8 +463,8 @@ namespace rF2ReplayOffice.Replay.Parser
 										if (hasDifferent)
 										{
 											RankEvent rankEvent = new RankEvent();
-											rankEvent.driverPlaces = new byte[bodyLength - 21];
-											System.Buffer.BlockCopy(identity, 0, rankEvent.driverPlaces, 0, bodyLength - 21);
+											rankEvent.driverPlaces = new byte[Math.Min(bodyLength - 21, identity.Length)];
+											System.Buffer.BlockCopy(identity, 0, rankEvent.driverPlaces, 0, rankEvent.driverPlaces.Length);
 
 											ReplayEvent ev = new ReplayEvent(ReplayEvent.EventType.Rank);
 											ev.time = time;
@@ -484,7 +484,7 @@ namespace rF2ReplayOffice.Replay.Parser
 					}
 					handler.progress((int)(100 * fs.Position / (double)fs.Length));
 
-				} while (cursorSlice < numberOfTimeSlice);
+				} while (cursorSlice < numberOfTimeSlice && !handler.isTaskCanceled());
 				header.maxEventTimeStep = maxStep;
 				handler.onLocationBorder(minX, minY, minZ, maxX, maxY, maxZ);
 			}
