@@ -104,7 +104,7 @@ namespace rF2ReplayOffice.Replay.Parser
 				}
 				// Holds the last seen ranking bytes, one per driver; rank blocks longer than this
 				// only have their first numberOfDriver bytes compared.
-				byte[] identity = new byte[numberOfDriver];
+				byte[] lastRanking = new byte[numberOfDriver];
 				for (int i = 0; i < numberOfDriver; i++)
 				{
 					Driver driver = new Driver();
@@ -198,18 +198,18 @@ namespace rF2ReplayOffice.Replay.Parser
 
 								if (temp.ContainsKey(drivingVehicleId))
 								{
-									DriverTempParsingData raceAnalazyCarTemp = temp[drivingVehicleId];
-									if (raceAnalazyCarTemp.running)
+									DriverTempParsingData carTemp = temp[drivingVehicleId];
+									if (carTemp.running)
 									{
 										//	机械组件状态改变-事件
-										if (raceAnalazyCarTemp.detachablePartState != carComponentState)
+										if (carTemp.detachablePartState != carComponentState)
 										{
-											raceAnalazyCarTemp.lastDetachablePartState = raceAnalazyCarTemp.detachablePartState;
-											raceAnalazyCarTemp.detachablePartState = carComponentState;
+											carTemp.lastDetachablePartState = carTemp.detachablePartState;
+											carTemp.detachablePartState = carComponentState;
 											DamageEvent damageEvent = new DamageEvent();
 											damageEvent.driverId = drivingVehicleId;
-											damageEvent.lastDetachablePartState = raceAnalazyCarTemp.lastDetachablePartState;
-											damageEvent.detachablePartState = raceAnalazyCarTemp.detachablePartState;
+											damageEvent.lastDetachablePartState = carTemp.lastDetachablePartState;
+											damageEvent.detachablePartState = carTemp.detachablePartState;
 
 											ReplayEvent ev = new ReplayEvent(ReplayEvent.EventType.Damage);
 											ev.time = time;
@@ -217,13 +217,13 @@ namespace rF2ReplayOffice.Replay.Parser
 											handler.onEvent(ev);
 										}
 										// 进站状态 - 事件
-										if (raceAnalazyCarTemp.inPit != isInPit)
+										if (carTemp.inPit != isInPit)
 										{
-											raceAnalazyCarTemp.inPit = isInPit;
+											carTemp.inPit = isInPit;
 											// Pit changes are reported only after a garage
 											// position is known, so the first pit entry that sets
 											// the garage emits no event.
-											if (raceAnalazyCarTemp.GaragePosition != null)
+											if (carTemp.GaragePosition != null)
 											{
 												PitEvent pitEvent = new PitEvent();
 												pitEvent.driverId = drivingVehicleId;
@@ -241,17 +241,17 @@ namespace rF2ReplayOffice.Replay.Parser
 							}
 
 							// Skips to the three floats at body offset 39 that hold the car
-							// position, despite their names.
+							// position.
 							fs.Position += 31;
 							if (parsingType != ParsingType.OTHER)
 							{
-								float fuelLitres = br.ReadSingle();
-								float batteryChargeFraction = br.ReadSingle();
-								float electricBoostMotorState = br.ReadSingle();
+								float posX = br.ReadSingle();
+								float posY = br.ReadSingle();
+								float posZ = br.ReadSingle();
 
 								// Magnitudes of 1e10 or more are treated as no position and are
 								// left out of the bounds.
-								if (Math.Abs(fuelLitres) < 1e+10)
+								if (Math.Abs(posX) < 1e+10)
 								{
 									if (time >= 0f)
 									{
@@ -264,7 +264,7 @@ namespace rF2ReplayOffice.Replay.Parser
 												// garage position.
 												if (tempData.GaragePosition == null && tempData.inPit)
 												{
-													tempData.GaragePosition = new Vector3(fuelLitres, batteryChargeFraction, electricBoostMotorState);
+													tempData.GaragePosition = new Vector3(posX, posY, posZ);
 													tempData.inGarage = true;
 													tempData.firstLocAt = time;
 													handler.onGaragePosition(drivingVehicleId, time, tempData.GaragePosition);
@@ -276,9 +276,9 @@ namespace rF2ReplayOffice.Replay.Parser
 													// Within 1 unit on each axis counts as in garage; a
 													// move back in after being away is reported as an
 													// escape.
-													bool inGarageNow = Math.Abs(fuelLitres - tempData.GaragePosition.X) < 1
-															&& Math.Abs(batteryChargeFraction - tempData.GaragePosition.Y) < 1
-															&& Math.Abs(electricBoostMotorState - tempData.GaragePosition.Z) < 1;
+													bool inGarageNow = Math.Abs(posX - tempData.GaragePosition.X) < 1
+															&& Math.Abs(posY - tempData.GaragePosition.Y) < 1
+															&& Math.Abs(posZ - tempData.GaragePosition.Z) < 1;
 													if (inGarageNow && !tempData.inGarage)
 													{
 														handler.onESC(drivingVehicleId, time);
@@ -290,12 +290,12 @@ namespace rF2ReplayOffice.Replay.Parser
 
 										handler.onLocEvent(drivingVehicleId, time, lastSliceFilePosition);
 									}
-									if (fuelLitres < minX) minX = fuelLitres;
-									if (fuelLitres > maxX) maxX = fuelLitres;
-									if (batteryChargeFraction < minY) minY = batteryChargeFraction;
-									if (batteryChargeFraction > maxY) maxY = batteryChargeFraction;
-									if (electricBoostMotorState < minZ) minZ = electricBoostMotorState;
-									if (electricBoostMotorState > maxZ) maxZ = electricBoostMotorState;
+									if (posX < minX) minX = posX;
+									if (posX > maxX) maxX = posX;
+									if (posY < minY) minY = posY;
+									if (posY > maxY) maxY = posY;
+									if (posZ < minZ) minZ = posZ;
+									if (posZ > maxZ) maxZ = posZ;
 								}
 							}
 						}
@@ -348,7 +348,7 @@ namespace rF2ReplayOffice.Replay.Parser
 							else if (evCode == 15L)
 							{
 								handler.onGarage(drivingVehicleId, time, lastSliceFilePosition);
-								byte[] src = br.ReadBytes(5);
+								br.ReadBytes(5);
 							}
 							else if (evCode == 16L)
 							{
@@ -411,7 +411,7 @@ namespace rF2ReplayOffice.Replay.Parser
 							{
 								if (evCode == 5L)
 								{
-									byte[] src = br.ReadBytes(10);
+									br.ReadBytes(10);
 									byte newBytes;
 									bool hasDifferent = false;
 									// Bytes after the 10-byte preamble are the ranking; an event
@@ -419,21 +419,21 @@ namespace rF2ReplayOffice.Replay.Parser
 									for (int i = 0; i < bodyLength - 10; i++)
 									{
 										newBytes = br.ReadByte();
-										if (i < identity.Length)
+										if (i < lastRanking.Length)
 										{
-											if (identity[i] != newBytes)
+											if (lastRanking[i] != newBytes)
 											{
 												hasDifferent = true;
 											}
-											identity[i] = newBytes;
+											lastRanking[i] = newBytes;
 										}
 									}
 									if (hasDifferent)
 									{
 										RankEvent rankEvent = new RankEvent();
 										// Only the tracked bytes, one per driver, are kept.
-										rankEvent.driverPlaces = new byte[Math.Min(bodyLength - 10, identity.Length)];
-										System.Buffer.BlockCopy(identity, 0, rankEvent.driverPlaces, 0, rankEvent.driverPlaces.Length);
+										rankEvent.driverPlaces = new byte[Math.Min(bodyLength - 10, lastRanking.Length)];
+										System.Buffer.BlockCopy(lastRanking, 0, rankEvent.driverPlaces, 0, rankEvent.driverPlaces.Length);
 
 										ReplayEvent ev = new ReplayEvent(ReplayEvent.EventType.Rank);
 										ev.time = time;
@@ -445,26 +445,26 @@ namespace rF2ReplayOffice.Replay.Parser
 								{
 									if (parsingType == ParsingType.RACE_ANALYZER)
 									{
-										byte[] src = br.ReadBytes(21);
+										br.ReadBytes(21);
 										byte newBytes;
 										bool hasDifferent = false;
 										for (int i = 0; i < bodyLength - 21; i++)
 										{
 											newBytes = br.ReadByte();
-											if (i < identity.Length)
+											if (i < lastRanking.Length)
 											{
-												if (identity[i] != newBytes)
+												if (lastRanking[i] != newBytes)
 												{
 													hasDifferent = true;
 												}
-												identity[i] = newBytes;
+												lastRanking[i] = newBytes;
 											}
 										}
 										if (hasDifferent)
 										{
 											RankEvent rankEvent = new RankEvent();
-											rankEvent.driverPlaces = new byte[Math.Min(bodyLength - 21, identity.Length)];
-											System.Buffer.BlockCopy(identity, 0, rankEvent.driverPlaces, 0, rankEvent.driverPlaces.Length);
+											rankEvent.driverPlaces = new byte[Math.Min(bodyLength - 21, lastRanking.Length)];
+											System.Buffer.BlockCopy(lastRanking, 0, rankEvent.driverPlaces, 0, rankEvent.driverPlaces.Length);
 
 											ReplayEvent ev = new ReplayEvent(ReplayEvent.EventType.Rank);
 											ev.time = time;
@@ -552,7 +552,7 @@ namespace rF2ReplayOffice.Replay.Parser
 			UInt64 z1 = br.ReadUInt32();
 			// The first word packs steer in bits 0-9, throttle in 11-16, pit flag in bit 17 and
 			// rpm from bit 18 upward.
-			long rpm = (long)((z >> 18));
+			long rpm = (long)(z >> 18);
 			long steerYaw = (long)(z & 1023);
 			long throttle = (long)((z >> 11) & 63);
 			// The footer with brake and position starts 28 bytes after the two state words,
@@ -615,11 +615,11 @@ namespace rF2ReplayOffice.Replay.Parser
 			{
 				speed = (float)Math.Sqrt(velLongF * velLongF + velLatF * velLatF + velVertF * velVertF),
 				breakV = breakVal,
-				rpm = (long)rpm,
-				throttle = (long)throttle,
-				steerYaw = (long)steerYaw,
+				rpm = rpm,
+				throttle = throttle,
+				steerYaw = steerYaw,
 				time = time,
-				inPit = ((z >> 17) & 1L) == 0L ? false : true,
+				inPit = ((z >> 17) & 1L) != 0L,
 				posX = posX,
 				posY = br.ReadSingle(),
 				posZ = br.ReadSingle(),
