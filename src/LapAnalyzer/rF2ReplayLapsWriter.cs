@@ -96,16 +96,16 @@ namespace rF2ReplayOffice.LapAnalyzer
 
                 //calculate lapsToWrite global lap duration
                 float timePerLoc = Single.MaxValue;
-                float global_Writer_LapDuration = 0;
+                float globalLapDuration = 0;
                 // The merged replay lasts as long as the longest aligned lap. With Start or S3
                 // alignment that is the longest lap time S3.
                 if (synchro == CarSynchronization.Start)
                 {
                     foreach (LapItem row in lapsToWrite)
                     {
-                        if (global_Writer_LapDuration < row.lap.S3)
+                        if (globalLapDuration < row.lap.S3)
                         {
-                            global_Writer_LapDuration = row.lap.S3;
+                            globalLapDuration = row.lap.S3;
                         }
                     }
                 }
@@ -126,32 +126,32 @@ namespace rF2ReplayOffice.LapAnalyzer
                     }
                     // Aligned at S1, the longest run-in plus the longest remainder covers every
                     // car. Laps 30+60 and 32+55 give 32+60 = 92 s.
-                    global_Writer_LapDuration = maxS1 + maxS2S3;
+                    globalLapDuration = maxS1 + maxS2S3;
                 }
                 else if (synchro == CarSynchronization.S2)
                 {
                     float maxS2 = 0;
-                    float maxS1S3 = 0;
+                    float maxLastSector = 0;
                     foreach (LapItem row in lapsToWrite)
                     {
                         if (maxS2 < row.lap.S2)
                         {
                             maxS2 = row.lap.S2;
                         }
-                        if (maxS1S3 < (row.lap.S3 - row.lap.S2))
+                        if (maxLastSector < (row.lap.S3 - row.lap.S2))
                         {
-                            maxS1S3 = row.lap.S3 - row.lap.S2;
+                            maxLastSector = row.lap.S3 - row.lap.S2;
                         }
                     }
-                    global_Writer_LapDuration = maxS2 + maxS1S3;
+                    globalLapDuration = maxS2 + maxLastSector;
                 }
                 else if (synchro == CarSynchronization.S3)
                 {
                     foreach (LapItem row in lapsToWrite)
                     {
-                        if (global_Writer_LapDuration < row.lap.S3)
+                        if (globalLapDuration < row.lap.S3)
                         {
-                            global_Writer_LapDuration = row.lap.S3;
+                            globalLapDuration = row.lap.S3;
                         }
                     }
                 }
@@ -159,18 +159,17 @@ namespace rF2ReplayOffice.LapAnalyzer
                 {
                     // Location alignment uses the duration already worked out for the first lap.
                     // An empty list would throw here before reaching this line.
-                    global_Writer_LapDuration = lapsToWrite[0].replayDurationSynchroLoc;                    
+                    globalLapDuration = lapsToWrite[0].replayDurationSynchroLoc;                    
                 }
                 
                 // The driver count comes first, then one record per lap. The new driver id is the
                 // lap's index, so no more than 256 laps fit in the byte ids.
-                int count1 = lapsToWrite.Count;
-                writer.Write(count1);
+                writer.Write(lapsToWrite.Count);
                 for (int i = 0 ; i < lapsToWrite.Count; i++)
                 {
                     LapItem row = lapsToWrite[i];
 
-                    row.fileMarker = new FileMarker(); ;
+                    row.fileMarker = new FileMarker();
                     row.fileMarker.newDriverId = i;
                     // Reading starts 16 bytes past the count position, which skips the two ints
                     // and two floats of the slice-count block and lands on the first time slice.
@@ -189,10 +188,10 @@ namespace rF2ReplayOffice.LapAnalyzer
 
                     // Bytes 48-51 of the driver's raw block are zeroed and bytes 52-55 take the
                     // merged duration. The block must be at least 56 bytes long.
-                    byte[] unknownInfo = BitConverter.GetBytes((int)0);
+                    byte[] unknownInfo = BitConverter.GetBytes(0);
                     Buffer.BlockCopy(unknownInfo, 0, row.driver.unknownRawData, 48, 4);
 
-                    unknownInfo = BitConverter.GetBytes((float)global_Writer_LapDuration);
+                    unknownInfo = BitConverter.GetBytes(globalLapDuration);
                     Buffer.BlockCopy(unknownInfo, 0, row.driver.unknownRawData, 52, 4);
 
                     writer.Write(row.driver.unknownRawData);
@@ -209,34 +208,33 @@ namespace rF2ReplayOffice.LapAnalyzer
                     timePerLoc = 0.055f;
 
                 //calculate needed locs
-                float step_Writer_LocTime = timePerLoc;
                 // Rounds the duration up to a whole number of steps. 10 s at 0.055 s gives 181.8,
                 // raised to 182 steps, so the duration becomes 10.01 s.
-                int number_Writer_Of_Locs = (int)(global_Writer_LapDuration / step_Writer_LocTime);
-                if (number_Writer_Of_Locs * step_Writer_LocTime < global_Writer_LapDuration)
+                int numberOfLocs = (int)(globalLapDuration / timePerLoc);
+                if (numberOfLocs * timePerLoc < globalLapDuration)
                 {
-                    number_Writer_Of_Locs++;
+                    numberOfLocs++;
                 }
-                global_Writer_LapDuration = number_Writer_Of_Locs * step_Writer_LocTime;
-                number_Writer_Of_Locs++; //add one loc for timing events
+                globalLapDuration = numberOfLocs * timePerLoc;
+                numberOfLocs++; //add one loc for timing events
 
                 // Both counts are estimates. The real counts are patched over them at
                 // numberOfTimeSlicePosition once writing ends.
-                int number_Writer_Of_Time_Slices = (number_Writer_Of_Locs + 3) * lapsToWrite.Count;
+                int numberOfEvents = (numberOfLocs + 3) * lapsToWrite.Count;
 
                 long numberOfTimeSlicePosition = fs.Position;
-                writer.Write(number_Writer_Of_Locs);
-                writer.Write(number_Writer_Of_Time_Slices);
+                writer.Write(numberOfLocs);
+                writer.Write(numberOfEvents);
                 writer.Write((float)0);
-                writer.Write(global_Writer_LapDuration);
+                writer.Write(globalLapDuration);
 
                 List<byte[]> newEventList = new List<byte[]>();
                 int locNow = 0;
                 int eventNow = 0;
 
-                string global_Writer_LapDuration_Text = TimingUtil.timingToString(global_Writer_LapDuration);
+                string globalLapDurationText = TimingUtil.timingToString(globalLapDuration);
 
-                sender.SetProgress(0, "Creating initial events: " + TimingUtil.timingToString(0) + " / " + global_Writer_LapDuration_Text);                
+                sender.SetProgress(0, "Creating initial events: " + TimingUtil.timingToString(0) + " / " + globalLapDurationText);                
 
                 newEventList.Clear();
                 for ( int i = 0 ; i < lapsToWrite.Count; i++)
@@ -274,27 +272,27 @@ namespace rF2ReplayOffice.LapAnalyzer
                 // Builds a ranking event with the same packed header used for ranks in the clip
                 // writer: length in bits 8-16, type 3 at bit 29, event 10 at bit 17, and 255 in
                 // the low byte.
-                int nbHERow = laps.Count;
-                int lengthOfHERow = 10 + nbHERow;
+                int numberOfDrivers = laps.Count;
+                int rankingLength = 10 + numberOfDrivers;
 
-                byte[] HERow = new byte[5 + lengthOfHERow];
-                long rawDataLength = 0;
-                rawDataLength += lengthOfHERow << 8;
-                rawDataLength += 3 << 29;
-                rawDataLength += 10 << 17; //setting number of entries N to leader M entries and ignore bit to 0
-                rawDataLength += 255; //setting beneficiary to 255                        
-                byte[] tmp = BitConverter.GetBytes((uint)rawDataLength);
-                Buffer.BlockCopy(tmp, 0, HERow, 0, 4);
+                byte[] rankingEvent = new byte[5 + rankingLength];
+                long eventHeader = 0;
+                eventHeader += rankingLength << 8;
+                eventHeader += 3 << 29;
+                eventHeader += 10 << 17; //setting number of entries N to leader M entries and ignore bit to 0
+                eventHeader += 255; //setting beneficiary to 255                        
+                byte[] headerBytes = BitConverter.GetBytes((uint)eventHeader);
+                Buffer.BlockCopy(headerBytes, 0, rankingEvent, 0, 4);
 
-                HERow[4] = 0;
-                HERow[5] = (byte)(nbHERow);
-                for (int i = 0; i < nbHERow; i++)
+                rankingEvent[4] = 0;
+                rankingEvent[5] = (byte)(numberOfDrivers);
+                for (int i = 0; i < numberOfDrivers; i++)
                 {
                     // Driver ids start at byte 15, after the 5-byte event header and 10 fixed
                     // bytes. Bytes 6-14 stay zero.
-                    HERow[15 + i] = laps[i].driverId;
+                    rankingEvent[15 + i] = laps[i].driverId;
                 }
-                newEventList.Add(HERow);
+                newEventList.Add(rankingEvent);
 
                 if (newEventList.Count > 0)
                 {
@@ -371,7 +369,7 @@ namespace rF2ReplayOffice.LapAnalyzer
                         break;
                     }
 
-                    sender.SetProgress((int)((minimumMarkerTime * 100f) / (global_Writer_LapDuration + step_Writer_LocTime / 2f)), "Creating events: " + TimingUtil.timingToString(minimumMarkerTime) + " / " + global_Writer_LapDuration_Text);
+                    sender.SetProgress((int)((minimumMarkerTime * 100f) / (globalLapDuration + timePerLoc / 2f)), "Creating events: " + TimingUtil.timingToString(minimumMarkerTime) + " / " + globalLapDurationText);
                 }
                 // Writes out whatever is left once every lap has run out.
                 foreach (Slice slice in allSlices)
@@ -429,9 +427,9 @@ namespace rF2ReplayOffice.LapAnalyzer
                 BinaryReader reader = new BinaryReader(fs);
                 fs.Position = row.fileMarker.filePosition;
                 
-                bool bBreakWhile = false;
+                bool stop = false;
 
-                while (!bBreakWhile)
+                while (!stop)
                 {
                     if (fs.Position >= fs.Length)
                     {
@@ -441,59 +439,59 @@ namespace rF2ReplayOffice.LapAnalyzer
 
                     float time = reader.ReadSingle();
 
-                    int nb = reader.ReadUInt16();
-                    for (int t = 0; t < nb; t++)
+                    int numberOfEvent = reader.ReadUInt16();
+                    for (int t = 0; t < numberOfEvent; t++)
                     {
-                        long rawData = reader.ReadUInt32();
+                        long header = reader.ReadUInt32();
                         // Event header layout: bits 29-31 type, bits 17-22 event, bits 8-16
                         // payload length (up to 511), bits 0-7 driver id. A fifth byte follows the
                         // header.
-                        int length = (int)((rawData >> 8) & 511);
-                        long headerType = rawData >> 29;
-                        long headerEvent = (rawData >> 17) & 63;
-                        byte lastByte = (byte)(rawData & 255);
-                        byte lastByteMore = reader.ReadByte();
+                        int length = (int)((header >> 8) & 511);
+                        long headerType = header >> 29;
+                        long headerEvent = (header >> 17) & 63;
+                        byte driverId = (byte)(header & 255);
+                        byte adjustment = reader.ReadByte();
 
                         long posAfterMessage = fs.Position + length;
 
-                        if (lastByte == row.driver.id) //driver
+                        if (driverId == row.driver.id) //driver
                         {
                             newTime = time;
-                            bBreakWhile = true;
+                            stop = true;
 
                             if (headerType == 0 && (headerEvent >= 7 && headerEvent <= 15)) //driver's wheels' movement
                             {
                                 byte[] newRawData = new byte[length + 5];
-                                rawData = rawData - (rawData & 255) + row.fileMarker.newDriverId;
-                                byte[] tmpNB = BitConverter.GetBytes((int)rawData);
-                                Buffer.BlockCopy(tmpNB, 0, newRawData, 0, 4);
-                                newRawData[4] = lastByteMore;
+                                header = header - (header & 255) + row.fileMarker.newDriverId;
+                                byte[] bytes = BitConverter.GetBytes((int)header);
+                                Buffer.BlockCopy(bytes, 0, newRawData, 0, 4);
+                                newRawData[4] = adjustment;
                                 Buffer.BlockCopy(reader.ReadBytes(length), 0, newRawData, 5, length);
                                 events.Add(newRawData);
                             }
                             else if (headerType == 3 && headerEvent == 6) //driverinfo
                             {
                                 byte[] newRawData = new byte[length + 5];
-                                rawData = rawData - (rawData & 255) + row.fileMarker.newDriverId;
-                                byte[] tmpNB = BitConverter.GetBytes((int)rawData);
-                                Buffer.BlockCopy(tmpNB, 0, newRawData, 0, 4);
-                                newRawData[4] = lastByteMore;
+                                header = header - (header & 255) + row.fileMarker.newDriverId;
+                                byte[] bytes = BitConverter.GetBytes((int)header);
+                                Buffer.BlockCopy(bytes, 0, newRawData, 0, 4);
+                                newRawData[4] = adjustment;
                                 Buffer.BlockCopy(reader.ReadBytes(length), 0, newRawData, 5, length);
 
                                 // The float at byte 9 of a driver-info event holds a time, and it
                                 // is shifted by the same offset as the slice.
-                                tmpNB = BitConverter.GetBytes((float)(BitConverter.ToSingle(newRawData, 9) - timeOffset));
-                                Buffer.BlockCopy(tmpNB, 0, newRawData, 9, 4);
+                                bytes = BitConverter.GetBytes(BitConverter.ToSingle(newRawData, 9) - timeOffset);
+                                Buffer.BlockCopy(bytes, 0, newRawData, 9, 4);
 
                                 events.Add(newRawData);
                             }                            
                             else if (headerType == 2 && headerEvent == 16) //driver shifting gears
                             {
                                 byte[] newRawData = new byte[length + 5];
-                                rawData = rawData - (rawData & 255) + row.fileMarker.newDriverId;
-                                byte[] tmpNB = BitConverter.GetBytes((int)rawData);
-                                Buffer.BlockCopy(tmpNB, 0, newRawData, 0, 4);
-                                newRawData[4] = lastByteMore;
+                                header = header - (header & 255) + row.fileMarker.newDriverId;
+                                byte[] bytes = BitConverter.GetBytes((int)header);
+                                Buffer.BlockCopy(bytes, 0, newRawData, 0, 4);
+                                newRawData[4] = adjustment;
                                 Buffer.BlockCopy(reader.ReadBytes(length), 0, newRawData, 5, length);
                                 events.Add(newRawData);
                             }
@@ -546,7 +544,7 @@ namespace rF2ReplayOffice.LapAnalyzer
                 fs.Position = row.fileMarker.filePosition;
 
                 byte[] firstDriverInfo = null;
-                byte[] firstLocationRow = null;
+                byte[] lastGearShift = null;
                 long posOfFirstDriverinfo = -1;
 
                 // The loop has no end-of-file check. A driver with no movement at or after the
@@ -559,19 +557,19 @@ namespace rF2ReplayOffice.LapAnalyzer
 
                     float time = reader.ReadSingle();
 
-                    int nb = reader.ReadUInt16();
-                    for (int t = 0; t < nb; t++)
+                    int numberOfEvent = reader.ReadUInt16();
+                    for (int t = 0; t < numberOfEvent; t++)
                     {
-                        long rawData = reader.ReadUInt32();
-                        int length = (int)((rawData >> 8) & 511);
-                        long headerType = rawData >> 29;
-                        long headerEvent = (rawData >> 17) & 63;
-                        byte lastByte = (byte)(rawData & 255);
-                        byte lastByteMore = reader.ReadByte();
+                        long header = reader.ReadUInt32();
+                        int length = (int)((header >> 8) & 511);
+                        long headerType = header >> 29;
+                        long headerEvent = (header >> 17) & 63;
+                        byte driverId = (byte)(header & 255);
+                        byte adjustment = reader.ReadByte();
 
                         long posAfterMessage = fs.Position + length;
 
-                        if (lastByte == row.driver.id) //driver
+                        if (driverId == row.driver.id) //driver
                         {
                             if (headerType == 0 && (headerEvent >= 7 && headerEvent <= 15)) //driver's wheels' movement
                             {                                
@@ -580,25 +578,25 @@ namespace rF2ReplayOffice.LapAnalyzer
                             else if (headerType == 3 && headerEvent == 6) //driverinfo
                             {
                                 firstDriverInfo = new byte[length + 5];
-                                rawData = rawData - (rawData & 255) + row.fileMarker.newDriverId;
-                                byte[] tmpNB = BitConverter.GetBytes((int)rawData);
-                                Buffer.BlockCopy(tmpNB, 0, firstDriverInfo, 0, 4);
-                                firstDriverInfo[4] = lastByteMore;
+                                header = header - (header & 255) + row.fileMarker.newDriverId;
+                                byte[] bytes = BitConverter.GetBytes((int)header);
+                                Buffer.BlockCopy(bytes, 0, firstDriverInfo, 0, 4);
+                                firstDriverInfo[4] = adjustment;
                                 Buffer.BlockCopy(reader.ReadBytes(length), 0, firstDriverInfo, 5, length);
 
-                                tmpNB = BitConverter.GetBytes((float)(BitConverter.ToSingle(firstDriverInfo, 9) - timeOffset));
-                                Buffer.BlockCopy(tmpNB, 0, firstDriverInfo, 9, 4);
+                                bytes = BitConverter.GetBytes(BitConverter.ToSingle(firstDriverInfo, 9) - timeOffset);
+                                Buffer.BlockCopy(bytes, 0, firstDriverInfo, 9, 4);
 
                                 posOfFirstDriverinfo = row.fileMarker.filePosition;                                
                             }
                             else if (headerType == 2 && headerEvent == 16) //driver shifting gears
                             {
-                                firstLocationRow = new byte[length + 5];
-                                rawData = rawData - (rawData & 255) + row.fileMarker.newDriverId;
-                                byte[] tmpNB = BitConverter.GetBytes((int)rawData);
-                                Buffer.BlockCopy(tmpNB, 0, firstLocationRow, 0, 4);
-                                firstLocationRow[4] = lastByteMore;
-                                Buffer.BlockCopy(reader.ReadBytes(length), 0, firstLocationRow, 5, length);
+                                lastGearShift = new byte[length + 5];
+                                header = header - (header & 255) + row.fileMarker.newDriverId;
+                                byte[] bytes = BitConverter.GetBytes((int)header);
+                                Buffer.BlockCopy(bytes, 0, lastGearShift, 0, 4);
+                                lastGearShift[4] = adjustment;
+                                Buffer.BlockCopy(reader.ReadBytes(length), 0, lastGearShift, 5, length);
                             }
                             
                         }
@@ -610,9 +608,9 @@ namespace rF2ReplayOffice.LapAnalyzer
                     }                    
                 }
 
-                if (firstLocationRow != null)
+                if (lastGearShift != null)
                 {
-                    newEventList.Add(firstLocationRow);
+                    newEventList.Add(lastGearShift);
                 }
 
                 // Driver info is added only when it was found in an earlier slice than the one

@@ -53,12 +53,12 @@ namespace rF2ReplayOffice.RaceAnalyzer
                     ReplayFileUtil.writeFixedString(writer, driver.veh, 32);
 
                     //rewrite unknown information
-                    byte[] unknownInfo = BitConverter.GetBytes((int)0);
+                    byte[] unknownInfo = BitConverter.GetBytes(0);
                     Buffer.BlockCopy(unknownInfo, 0, driver.unknownRawData, 48, 4);
 
                     // Bytes 52-55 of the driver block are set to the largest float, where the lap
                     // writer stores a duration.
-                    unknownInfo = BitConverter.GetBytes((float)Single.MaxValue);
+                    unknownInfo = BitConverter.GetBytes(Single.MaxValue);
                     Buffer.BlockCopy(unknownInfo, 0, driver.unknownRawData, 52, 4);
 
                     writer.Write(driver.unknownRawData);
@@ -107,23 +107,23 @@ namespace rF2ReplayOffice.RaceAnalyzer
                         int lengthOfDriverListRow = rankClip.driverPlaces.Length;
                         int lengthOfRow = 10 + lengthOfDriverListRow;
 
-                        byte[] DLRow = new byte[5 + lengthOfRow];
-                        long rawDataLength = 0;
-                        rawDataLength += lengthOfRow << 8;
-                        rawDataLength += 3 << 29;
-                        rawDataLength += 10 << 17; //setting number of entries N to leader M entries and ignore bit to 0
-                        rawDataLength += 255; //setting beneficiary to 255                        
-                        byte[] tmp = BitConverter.GetBytes((uint)rawDataLength);
-                        Buffer.BlockCopy(tmp, 0, DLRow, 0, 4);
+                        byte[] rankingEvent = new byte[5 + lengthOfRow];
+                        long eventHeader = 0;
+                        eventHeader += lengthOfRow << 8;
+                        eventHeader += 3 << 29;
+                        eventHeader += 10 << 17; //setting number of entries N to leader M entries and ignore bit to 0
+                        eventHeader += 255; //setting beneficiary to 255                        
+                        byte[] headerBytes = BitConverter.GetBytes((uint)eventHeader);
+                        Buffer.BlockCopy(headerBytes, 0, rankingEvent, 0, 4);
 
-                        DLRow[4] = 0;
-                        DLRow[5] = (byte)(lengthOfDriverListRow);
+                        rankingEvent[4] = 0;
+                        rankingEvent[5] = (byte)(lengthOfDriverListRow);
                         for (int i = 0; i < lengthOfDriverListRow; i++)
                         {
-                            DLRow[15 + i] = rankClip.driverPlaces[i];
+                            rankingEvent[15 + i] = rankClip.driverPlaces[i];
                         }
 
-                        newEventList.Add(DLRow);
+                        newEventList.Add(rankingEvent);
                     }
 
                     //collect all camera: sort and exclude
@@ -176,7 +176,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                         // is kept. These are written into the first slice inside the clip, so each
                         // car starts in its current state. The map is then set to null so this
                         // happens only once.
-                        Dictionary<byte, byte[]> lastDownDelta = new Dictionary<byte, byte[]>();
+                        Dictionary<byte, byte[]> lastGearShifts = new Dictionary<byte, byte[]>();
                         while (reader.Position < reader.Length)
                         {
                             float currentTime = br.ReadSingle();
@@ -185,29 +185,29 @@ namespace rF2ReplayOffice.RaceAnalyzer
                                 break;
                             }
 
-                            int nb = br.ReadUInt16();
+                            int numberOfEvent = br.ReadUInt16();
                             newEventList.Clear();
 
                             if (currentTime >= clip.startAt)
                             {
-                                if (lastDownDelta != null)
+                                if (lastGearShifts != null)
                                 {
-                                    foreach (byte key in lastDownDelta.Keys)
+                                    foreach (byte key in lastGearShifts.Keys)
                                     {
-                                        newEventList.Add(lastDownDelta[key]);
+                                        newEventList.Add(lastGearShifts[key]);
                                     }
-                                    lastDownDelta = null;
+                                    lastGearShifts = null;
                                 }
                             }
 
-                            for (int t = 0; t < nb; t++)
+                            for (int t = 0; t < numberOfEvent; t++)
                             {
-                                long rawData = br.ReadUInt32();
-                                int length = (int)((rawData >> 8) & 511);
-                                long headerType = rawData >> 29;
-                                long headerEvent = (rawData >> 17) & 63;
-                                byte lastByte = (byte)(rawData & 255);
-                                byte lastByteMore = br.ReadByte();
+                                long header = br.ReadUInt32();
+                                int length = (int)((header >> 8) & 511);
+                                long headerType = header >> 29;
+                                long headerEvent = (header >> 17) & 63;
+                                byte driverId = (byte)(header & 255);
+                                byte adjustment = br.ReadByte();
 
                                 long posAfterMessage = reader.Position + length;
 
@@ -219,41 +219,39 @@ namespace rF2ReplayOffice.RaceAnalyzer
                                     if (headerType == 3 && headerEvent == 6) //driverinfo
                                     {
                                         byte[] newRawData = new byte[length + 5];
-                                        long newRawDataLong = (long)rawData;
-                                        byte[] tmpNB = BitConverter.GetBytes((int)newRawDataLong);
-                                        Buffer.BlockCopy(tmpNB, 0, newRawData, 0, 4);
-                                        newRawData[4] = lastByteMore;
+                                        byte[] bytes = BitConverter.GetBytes((int)header);
+                                        Buffer.BlockCopy(bytes, 0, newRawData, 0, 4);
+                                        newRawData[4] = adjustment;
                                         Buffer.BlockCopy(br.ReadBytes(length), 0, newRawData, 5, length);
 
                                         // The driver-info time at byte 9 is moved onto the joined
                                         // timeline: clip-relative time plus the clip's base.
-                                        tmpNB = BitConverter.GetBytes((float)(BitConverter.ToSingle(newRawData, 9) - clip.startAt + lastWrittenET));
-                                        Buffer.BlockCopy(tmpNB, 0, newRawData, 9, 4);
+                                        bytes = BitConverter.GetBytes(BitConverter.ToSingle(newRawData, 9) - clip.startAt + lastWrittenET);
+                                        Buffer.BlockCopy(bytes, 0, newRawData, 9, 4);
 
                                         newEventList.Add(newRawData);
                                     }
                                     else
                                     {
                                         byte[] newRawData = new byte[length + 5];
-                                        long newRawDataLong = (long)rawData;
-                                        byte[] tmpNB = BitConverter.GetBytes((int)newRawDataLong);
-                                        Buffer.BlockCopy(tmpNB, 0, newRawData, 0, 4);
-                                        newRawData[4] = lastByteMore;
+                                        byte[] bytes = BitConverter.GetBytes((int)header);
+                                        Buffer.BlockCopy(bytes, 0, newRawData, 0, 4);
+                                        newRawData[4] = adjustment;
                                         Buffer.BlockCopy(br.ReadBytes(length), 0, newRawData, 5, length);
                                         newEventList.Add(newRawData);
                                     }
                                 }
                                 else //currrent slice time < start: we keep last value
                                 {
-                                    if (lastDownDelta != null)
+                                    if (lastGearShifts != null)
                                     {
                                         if (headerType == 2 && headerEvent == 16)
                                         {
                                             byte[] newRawData;
-                                            if (lastDownDelta.ContainsKey(lastByte))
+                                            if (lastGearShifts.ContainsKey(driverId))
                                             {
-                                                newRawData = lastDownDelta[lastByte];
-                                                lastDownDelta.Remove(lastByte);
+                                                newRawData = lastGearShifts[driverId];
+                                                lastGearShifts.Remove(driverId);
                                             }
                                             else
                                             {
@@ -263,12 +261,11 @@ namespace rF2ReplayOffice.RaceAnalyzer
                                             // Any buffer taken or created above is always replaced
                                             // here by a new one.
                                             newRawData = new byte[length + 5];
-                                            long newRawDataLong = (long)rawData;
-                                            byte[] tmpNB = BitConverter.GetBytes((int)newRawDataLong);
-                                            Buffer.BlockCopy(tmpNB, 0, newRawData, 0, 4);
-                                            newRawData[4] = lastByteMore;
+                                            byte[] bytes = BitConverter.GetBytes((int)header);
+                                            Buffer.BlockCopy(bytes, 0, newRawData, 0, 4);
+                                            newRawData[4] = adjustment;
                                             Buffer.BlockCopy(br.ReadBytes(length), 0, newRawData, 5, length);
-                                            lastDownDelta[lastByte] = newRawData;
+                                            lastGearShifts[driverId] = newRawData;
                                         }
                                     }
                                 }
@@ -284,23 +281,23 @@ namespace rF2ReplayOffice.RaceAnalyzer
 
                                 int lengthOfRow = 4;
 
-                                byte[] DLRow = new byte[5 + lengthOfRow];
-                                long rawDataLength = 0;
-                                rawDataLength += lengthOfRow << 8;
-                                rawDataLength += 1 << 29;
-                                rawDataLength += 22 << 17;
-                                rawDataLength += cc.Driver.id; //setting driverID
-                                byte[] tmp = BitConverter.GetBytes((uint)rawDataLength);
-                                Buffer.BlockCopy(tmp, 0, DLRow, 0, 4);
+                                byte[] cameraEvent = new byte[5 + lengthOfRow];
+                                long eventHeader = 0;
+                                eventHeader += lengthOfRow << 8;
+                                eventHeader += 1 << 29;
+                                eventHeader += 22 << 17;
+                                eventHeader += cc.Driver.id; //setting driverID
+                                byte[] headerBytes = BitConverter.GetBytes((uint)eventHeader);
+                                Buffer.BlockCopy(headerBytes, 0, cameraEvent, 0, 4);
 
-                                DLRow[4] = 0;
-                                DLRow[5] = cc.Driver.id;
+                                cameraEvent[4] = 0;
+                                cameraEvent[5] = cc.Driver.id;
                                 // The camera type index is written with an offset of 9.
-                                DLRow[6] = (byte)(cc.getTypeIndex() + 9);
-                                DLRow[7] = (byte)(cc.Spectator ? 1 : 0);
-                                DLRow[8] = (byte)(cc.FreeLook ? 1 : 0);
+                                cameraEvent[6] = (byte)(cc.getTypeIndex() + 9);
+                                cameraEvent[7] = (byte)(cc.Spectator ? 1 : 0);
+                                cameraEvent[8] = (byte)(cc.FreeLook ? 1 : 0);
 
-                                newEventList.Add(DLRow);
+                                newEventList.Add(cameraEvent);
 
                                 cameraIndex++;
                             }
@@ -311,7 +308,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                                 numberOfLocs++;
                                 // Slice time on the joined timeline. The last value becomes the
                                 // total duration written to the header.
-                                lastAccEndAt = (float)(currentTime - clip.startAt + lastWrittenET);
+                                lastAccEndAt = currentTime - clip.startAt + lastWrittenET;
                                 writeEventListInSlice(lastAccEndAt, writer, newEventList);
                             }
                         }

@@ -112,15 +112,15 @@ namespace rF2ReplayOffice.VcrMerge
                     // lap. Example: S1 values 30 and 32 and laps of 90 and 91 give firstTime 32
                     // and etMax 32 + 61 = 93.
                     float maxS1 = 0f;
-                    float maxFirstSector = 0f;
+                    float maxS2S3 = 0f;
                     foreach (LapItem row in lapsToWrite)
                     {
                         if (maxS1 < row.lap.S1)
                             maxS1 = row.lap.S1;
-                        if (maxFirstSector < (row.lap.S3 - row.lap.S1))
-                            maxFirstSector = (row.lap.S3 - row.lap.S1);
+                        if (maxS2S3 < (row.lap.S3 - row.lap.S1))
+                            maxS2S3 = (row.lap.S3 - row.lap.S1);
                     }
-                    etMax = maxS1 + maxFirstSector;
+                    etMax = maxS1 + maxS2S3;
                     firstTime = maxS1;
 				} else if ( synchro == CarSynchronization.S2 ) {
                     // Same scheme as S1, using S2 and the longest last sector.
@@ -277,8 +277,8 @@ namespace rF2ReplayOffice.VcrMerge
                 driverEventHeader += (Int64)(5 << 17); // event number within the broadcast events
                 driverEventHeader += (Int64)(0xFF); // DriverID from 0 to 63 or ff for broadcast
 
-                byte[] bytes2 = BitConverter.GetBytes((UInt32)driverEventHeader);
-                Buffer.BlockCopy(bytes2, 0, evt, 0, sizeof(UInt32));
+                byte[] headerBytes = BitConverter.GetBytes((UInt32)driverEventHeader);
+                Buffer.BlockCopy(headerBytes, 0, evt, 0, sizeof(UInt32));
                 evt[4] = 0; // adjustment
                 
                 // sorted lap list
@@ -518,8 +518,8 @@ namespace rF2ReplayOffice.VcrMerge
                                 bits -= (bits & 0xFF); // remove old id
                                 bits += row.fileMarker.newDriverId; // add new one
                                 
-                                byte[] bytes20 = BitConverter.GetBytes((UInt32)bits);
-                                Buffer.BlockCopy(bytes20, 0, newEvent, 0, sizeof(UInt32));
+                                byte[] bytes = BitConverter.GetBytes((UInt32)bits);
+                                Buffer.BlockCopy(bytes, 0, newEvent, 0, sizeof(UInt32));
                                 // copy data
                                 newEvent[4] = adjustment;
                                 Buffer.BlockCopy(unzipReader.ReadBytes(length), 0, newEvent, 5, length);
@@ -536,15 +536,15 @@ namespace rF2ReplayOffice.VcrMerge
                                 bits -= (bits & 0xFF); // remove old id
                                 bits += row.fileMarker.newDriverId; // add new one
                                 
-                                byte[] bytes20 = BitConverter.GetBytes((UInt32)bits);
-                                Buffer.BlockCopy(bytes20, 0, newEvent, 0, sizeof(UInt32));
+                                byte[] bytes = BitConverter.GetBytes((UInt32)bits);
+                                Buffer.BlockCopy(bytes, 0, newEvent, 0, sizeof(UInt32));
                                 // copy data
                                 newEvent[4] = adjustment;
                                 Buffer.BlockCopy(unzipReader.ReadBytes(length), 0, newEvent, 5, length);
 
                                 // read the time when the event occur, affected to the offset
-                                bytes20 = BitConverter.GetBytes((Single)(BitConverter.ToSingle(newEvent, 9) - (timeOffset)));
-                                Buffer.BlockCopy(bytes20, 0, newEvent, 9, sizeof(Single));
+                                bytes = BitConverter.GetBytes((Single)(BitConverter.ToSingle(newEvent, 9) - (timeOffset)));
+                                Buffer.BlockCopy(bytes, 0, newEvent, 9, sizeof(Single));
 
                                 newEventList.Add(newEvent);
                             }
@@ -665,15 +665,15 @@ namespace rF2ReplayOffice.VcrMerge
                                 bits -= (bits & 0xFF); // remove old id
                                 bits += row.fileMarker.newDriverId; // add new one
                                 
-                                byte[] bytes20 = BitConverter.GetBytes((UInt32)bits);
-                                Buffer.BlockCopy(bytes20, 0, newEvent, 0, sizeof(UInt32));
+                                byte[] bytes = BitConverter.GetBytes((UInt32)bits);
+                                Buffer.BlockCopy(bytes, 0, newEvent, 0, sizeof(UInt32));
                                 // copy data
                                 newEvent[4] = adjustment;
                                 Buffer.BlockCopy(unzipReader.ReadBytes(length), 0, newEvent, 5, length);
 
                                 // read the time when the event occur, affected to the offset
-                                bytes20 = BitConverter.GetBytes((Single)(BitConverter.ToSingle(newEvent, 9) - (timeOffset)));
-                                Buffer.BlockCopy(bytes20, 0, newEvent, 9, sizeof(Single));
+                                bytes = BitConverter.GetBytes((Single)(BitConverter.ToSingle(newEvent, 9) - (timeOffset)));
+                                Buffer.BlockCopy(bytes, 0, newEvent, 9, sizeof(Single));
 
                                	data = newEvent;
                                	dataPosition = row.fileMarker.filePosition;
