@@ -104,11 +104,9 @@ namespace rF2ReplayOffice.RaceAnalyzer
         public void setTime(float timeInReplay)
         {
             if (lastReplayParsed == null) return;
-            FileStream fs = lastReplayParsed.contextData.fileStream;
-            BinaryReader br = lastReplayParsed.contextData.binaryReader;
 
             calls.Clear();
-            bool hasSL = false;
+            bool fullReload = false;
             // A full reload was still pending, so its queued calls are dropped and every driver
             // below is reloaded.
             if (dataNotYetAvailable)
@@ -117,7 +115,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 {
                     awaitingCalls.Clear();
                 }
-                hasSL = true;
+                fullReload = true;
             }
             
             foreach (KeyValuePair<byte, DriverItem> entry in lastReplayParsed.contextData.driverItems)
@@ -145,7 +143,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                     call.collectType = CollectType.ALL;
 
                     calls.Add(call);
-                    hasSL = true;
+                    fullReload = true;
                 }
                 else
                 {
@@ -214,7 +212,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
                             call.lapLocs = driverLapLocations;
                             call.collectType = CollectType.ALL;
                             calls.Add(call);
-                            hasSL = true;
+                            fullReload = true;
                         }
                     }
                     else
@@ -232,13 +230,13 @@ namespace rF2ReplayOffice.RaceAnalyzer
                     }
                 }
             }
-            dataNotYetAvailable = hasSL;
+            dataNotYetAvailable = fullReload;
 
             // A full reload restarts the queue for this time, so partial calls from an earlier
             // request are discarded.
             lock (awaitingCalls)
             {
-                if (hasSL)
+                if (fullReload)
                 {
                     _requestedTime = timeInReplay;
                     awaitingCalls.Clear();
@@ -266,12 +264,11 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 }
             }
             catch (ObjectDisposedException) { }
-            return;
         }
 
 
         /// <summary>
-        /// it = 3 for ALL: step 0 finds the current lap, then step 1 reads the previous and step 2
+        /// steps = 3 for ALL: step 0 finds the current lap, then step 1 reads the previous and step 2
         /// the next. Previous and next are found relative to locToUpdate.lap, so step 0 must run
         /// first.
         /// </summary>
@@ -280,10 +277,10 @@ namespace rF2ReplayOffice.RaceAnalyzer
             Driver driver = driverItem.driver;
             if (!lastReplayParsed.driverLaps.ContainsKey(driver.id)) return;
 
-            int it = collectType == CollectType.ALL ? 3 : 1;
+            int steps = collectType == CollectType.ALL ? 3 : 1;
             string message = null;
 
-            for (int i = 0; i < it; i++)
+            for (int i = 0; i < steps; i++)
             {
 
                 if (_stop || _requestedTime != timeInReplay) return;
@@ -294,29 +291,27 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 if ((collectType == CollectType.ALL && i == 1) || collectType == CollectType.ONLY_PREVIOUS)
                 {
                     newLocations = locToUpdate.previousLocations;
-                    int find = lastReplayParsed.driverLaps[driver.id].IndexOf(locToUpdate.lap);
+                    int index = lastReplayParsed.driverLaps[driver.id].IndexOf(locToUpdate.lap);
                     // IndexOf gives -1 when the lap is not in the list, which leaves no previous lap.
-                    if (find>0)
+                    if (index>0)
                     {
-                        result = lastReplayParsed.driverLaps[driver.id][find-1];                        
+                        result = lastReplayParsed.driverLaps[driver.id][index-1];                        
                     }
                 }
                 else if ((collectType == CollectType.ALL && i == 2) || collectType == CollectType.ONLY_NEXT)
                 {
                     newLocations = locToUpdate.nextLocations;
-                    int find = lastReplayParsed.driverLaps[driver.id].IndexOf(locToUpdate.lap);
-                    if (find != -1 && find <lastReplayParsed.driverLaps[driver.id].Count-1)
+                    int index = lastReplayParsed.driverLaps[driver.id].IndexOf(locToUpdate.lap);
+                    if (index != -1 && index <lastReplayParsed.driverLaps[driver.id].Count-1)
                     {
-                        result = lastReplayParsed.driverLaps[driver.id][find + 1]; 
+                        result = lastReplayParsed.driverLaps[driver.id][index + 1]; 
                     }
                 }
                 else if (collectType == CollectType.ALL && i == 0)
                 {
-                    Lap lastLap = null;
                     newLocations = locToUpdate.locations;
                     foreach (Lap lap in lastReplayParsed.driverLaps[driver.id])
                     {
-                        lastLap = lap;
                         // The first lap whose last location is at or after the time is the current
                         // one. Laps with lastLocAt -1 are skipped.
                         if (lap.lastLocAt != -1 && timeInReplay <= lap.lastLocAt)

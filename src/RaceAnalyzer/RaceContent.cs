@@ -18,24 +18,24 @@ namespace rF2ReplayOffice.RaceAnalyzer
 
         private LapsReaderThread workerObject;
         internal Track Track;
-        private Dictionary<byte, DriverLapLocations> driverLapLocth;
+        private Dictionary<byte, DriverLapLocations> driverLapLocs;
         public Dictionary<byte, DriverLapLocations> driverLapLocations {
             get
             {
-                return driverLapLocth;
+                return driverLapLocs;
             }
             set
             {
-                driverLapLocth = value;
+                driverLapLocs = value;
             }
         }
 
         public Dictionary<byte, DriverItem> driverItems = new Dictionary<byte, DriverItem>();
 
-        private float zo;
+        private float zoomValue;
         public List<ReplayEvent> offRoadEventList = new List<ReplayEvent>();
         private FileStream fs;
-        private BinaryReader binRe;
+        private BinaryReader binReader;
         private float minWith;
         private float minHeight;
         private ReplayEvent rankEvent;
@@ -49,8 +49,8 @@ namespace rF2ReplayOffice.RaceAnalyzer
         }
 
         public float zoom {
-            get { return zo; }
-            set { zo = value; }
+            get { return zoomValue; }
+            set { zoomValue = value; }
         }
         
         public FileStream fileStream {
@@ -59,8 +59,8 @@ namespace rF2ReplayOffice.RaceAnalyzer
         }
 
         public BinaryReader binaryReader {
-            get { return binRe; }
-            set { binRe = value; }
+            get { return binReader; }
+            set { binReader = value; }
         }
         public float minWithToTriggerTouchEvent {
             get { return minWith; }
