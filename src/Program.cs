@@ -24,7 +24,7 @@ namespace rF2ReplayOffice
         {
             // The log4net configuration must be loaded before any logger writes; a missing file
             // leaves logging unconfigured.
-            object logConfigurator = XmlConfigurator.Configure(new FileInfo(Path.GetFullPath("rF2ReplayOffice-log4Net.xml")));
+            XmlConfigurator.Configure(new FileInfo(Path.GetFullPath("rF2ReplayOffice-log4Net.xml")));
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Form1());

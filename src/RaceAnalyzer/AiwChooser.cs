@@ -50,10 +50,10 @@ namespace rF2ReplayOffice.RaceAnalyzer
 
             folderAIWExtract.SelectedPath = txtAIW.Text;
  
-            udateMessage();
+            updateMessage();
         }
 
-        private void udateMessage()
+        private void updateMessage()
         {
             if (!chlOverride.Checked && cbMethod.SelectedIndex == 0 && File.Exists(txtAIW.Text + "\\" + replayHeader.aiw))
             {
@@ -79,7 +79,7 @@ namespace rF2ReplayOffice.RaceAnalyzer
             pnRF2Param.Visible = cbMethod.SelectedIndex == 0;
             pnManual.Visible = cbMethod.SelectedIndex == 1;
 
-            udateMessage();
+            updateMessage();
         }
 
         private void btAIW_Click(object sender, EventArgs e)
@@ -90,14 +90,14 @@ namespace rF2ReplayOffice.RaceAnalyzer
                 txtAIW.Text = folderAIWExtract.SelectedPath;
                 iniFile.IniWriteValue("Config", "AIWExtractPath", txtAIW.Text);
 
-                udateMessage();
+                updateMessage();
             }
         }
 
         private void chlOverride_CheckedChanged(object sender, EventArgs e)
         {
             iniFile.IniWriteValue("Config", "overrideAIW", chlOverride.Checked ? "1" : "0");
-            udateMessage();
+            updateMessage();
         }
 
         private void btOpen_Click(object sender, EventArgs e)
@@ -218,7 +218,6 @@ namespace rF2ReplayOffice.RaceAnalyzer
             selectedAIW = txtAIWFile.Text;
             this.DialogResult = DialogResult.OK;
             this.Dispose();
-            return;
         }
 
         private void btMasLocation_Click(object sender, EventArgs e)
@@ -238,10 +237,10 @@ namespace rF2ReplayOffice.RaceAnalyzer
             if (folderTrackMAS.ShowDialog() == DialogResult.OK)
             {
                 txtMasLocation.Text = folderTrackMAS.SelectedPath;
-                int lastBackSlash = folderTrackMAS.SelectedPath.IndexOf("Installed\\Locations");
-                if (lastBackSlash != -1)
+                int indexOfInstallationPath = folderTrackMAS.SelectedPath.IndexOf("Installed\\Locations");
+                if (indexOfInstallationPath != -1)
                 {
-                    rf2DataPath = folderTrackMAS.SelectedPath.Substring(0, lastBackSlash);
+                    rf2DataPath = folderTrackMAS.SelectedPath.Substring(0, indexOfInstallationPath);
                     iniFile.IniWriteValue("Config", "rF2DataPath", rf2DataPath);
                 }
             }

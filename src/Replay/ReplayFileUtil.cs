@@ -16,7 +16,7 @@ namespace rF2ReplayOffice.Replay
 
             fs.Position = 0;
             BinaryReader br = new BinaryReader(fs);
-            readUntil(br, (byte)10);
+            readUntil(br, 10);
             fs.Position += 4;
             version = br.ReadSingle();
             fs.Position = positionBak;
@@ -36,7 +36,7 @@ namespace rF2ReplayOffice.Replay
                 byte b = br.ReadByte();
                 if (!end)
                 {
-                    if (b == (byte)0)
+                    if (b == 0)
                     {
                         end = true;
                     }
@@ -63,7 +63,7 @@ namespace rF2ReplayOffice.Replay
             }
             else if (lengthEncodedBytes == 1)
             {
-                nextLength = (int) br.ReadByte();
+                nextLength = br.ReadByte();
             }
 
             if (nextLength == 0)

@@ -42,7 +42,7 @@ namespace rF2ReplayOffice.Replay
             // Rounding to three decimals comes before the split. For example, 75.5 gives minutes
             // 1, seconds 15.5, milliseconds 500, shown as 1:15.500.
             seconds = (float)Math.Round(seconds - (hours * 60 + minutes) * 60, 3);
-            int milliSeconds = (int)Math.Round((seconds - Math.Floor((double)seconds)) * 1000);
+            int milliSeconds = (int)Math.Round((seconds - Math.Floor(seconds)) * 1000);
             seconds = (int)seconds;
             string time = gapPrefix;
             if (allDigits || hours > 0)

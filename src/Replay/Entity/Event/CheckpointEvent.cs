@@ -28,7 +28,7 @@ namespace rF2ReplayOffice.Replay.Entity.Event
 		private long _slicePosInFile;
 		
 		/// <summary>sector reached by this event</summary>
-		private int _sector1Reached;
+		private int _sectorReached;
 
 		
 		/// <summary>
@@ -84,10 +84,8 @@ namespace rF2ReplayOffice.Replay.Entity.Event
 		/// <value>Gets/sets a value which specifies 'sectorReached'</value>
 		public int sectorReached
 		{
-			// The backing field's name mentions sector 1, but the property holds whichever sector
-			// this event reached.
-			get { return _sector1Reached; }
-			set { _sector1Reached = value; }
+			get { return _sectorReached; }
+			set { _sectorReached = value; }
 		}
 	}
 }
