@@ -333,16 +333,16 @@ namespace rF2ReplayOffice.LapAnalyzer
 				}
 			}
 			List<LapItem> lapItems = new List<LapItem>();
-			LapItem laptItem;
+			LapItem lapItem;
 			foreach (KeyValuePair<byte, Replay.Entity.Lap> lapsByDriver in bestLaps)
 			{
-				laptItem = new LapItem();
-				laptItem.lap = lapsByDriver.Value;
-				laptItem.driver = replay.drivers[lapsByDriver.Key];
-				laptItem.vcr = replay.vcrFilename;
-				laptItem.vcrHeader = replay.header;
-				laptItem.replay = replay;
-				lapItems.Add(laptItem);
+				lapItem = new LapItem();
+				lapItem.lap = lapsByDriver.Value;
+				lapItem.driver = replay.drivers[lapsByDriver.Key];
+				lapItem.vcr = replay.vcrFilename;
+				lapItem.vcrHeader = replay.header;
+				lapItem.replay = replay;
+				lapItems.Add(lapItem);
 			}
 
 			collectCarPaths(lapItems);
@@ -356,7 +356,6 @@ namespace rF2ReplayOffice.LapAnalyzer
 		{
 			byte bestDriverId = 0x00;
 			Replay.Entity.Lap bestLap = null;
-			Dictionary<byte, float> bestLapPerDriver = new Dictionary<byte, float>();
 			foreach (KeyValuePair<byte, List<Replay.Entity.Lap>> lapsByDriver in replay.driverLaps)
 			{
 				foreach (Replay.Entity.Lap lap in lapsByDriver.Value)
@@ -382,14 +381,14 @@ namespace rF2ReplayOffice.LapAnalyzer
 
 			if (bestLap != null)
 			{
-				LapItem laptItem = new LapItem();
-				laptItem.lap = bestLap;
-				laptItem.driver = replay.drivers[bestDriverId];
-				laptItem.vcrHeader = replay.header;
-				laptItem.vcr = replay.vcrFilename;
-				laptItem.replay = replay;
+				LapItem lapItem = new LapItem();
+				lapItem.lap = bestLap;
+				lapItem.driver = replay.drivers[bestDriverId];
+				lapItem.vcrHeader = replay.header;
+				lapItem.vcr = replay.vcrFilename;
+				lapItem.replay = replay;
 				List<LapItem> lapItems = new List<LapItem>();
-				lapItems.Add(laptItem);
+				lapItems.Add(lapItem);
 
 				collectCarPaths(lapItems);
 			}
@@ -625,14 +624,12 @@ namespace rF2ReplayOffice.LapAnalyzer
 					return;
 
 
-				float minCarPosX = minPosX;
-
 				PaintTrack(g, zoom);
 				if (synchro == rF2ReplayLapsWriter.CarSynchronization.Location)
 				{
 					// Marker image is 32x32 and is offset by 16 so its centre sits on the sync
 					// point.
-					int x = (-offsetX + (int)((synchroWorldX - minCarPosX) * zoom));
+					int x = (-offsetX + (int)((synchroWorldX - minPosX) * zoom));
 					int z = (-offsetY + (int)((maxPosZ - synchroWorldY) * zoom));
 					g.DrawImage(Resources.synchro_point, x - 16, z - 16);
 				}
@@ -643,34 +640,32 @@ namespace rF2ReplayOffice.LapAnalyzer
 				Vector2 vector2 = new Vector2();
 
 
-				float adjustedHours;
+				float adjustedTime;
 				double radiusX;
 				double radiusZ;
-				List<DriverLocation> carPath;
 				foreach(LapItem lapItem in displayedLaps )
 				{
 					// Selected lap is skipped here and painted last, so it is drawn on top.
-					adjustedHours = time + lapItem.lap.startAt + lapItem.AddedTimeOffset;
+					adjustedTime = time + lapItem.lap.startAt + lapItem.AddedTimeOffset;
 					radiusX = lapItem.minWithToTriggerTouchEvent * zoom/2;
 					radiusZ = lapItem.minHeightToTriggerTouchEvent * zoom/2;
-					carPath = lapItem.locations;
 					if (!lapItem.Visible)
 					{ 
 					}
 					else
 					{
 						if (lapItem.driver.onGarageAt != -1 &&
-							adjustedHours >= lapItem.driver.onGarageAt)
+							adjustedTime >= lapItem.driver.onGarageAt)
 						{
 							continue;
 						}
 						else
 						{
-							if (carPath.Count > 1)
+							if (lapItem.locations.Count > 1)
 							{
 								if (lapItem != selectedLapItem)
 								{
-									paintCarData(g, adjustedHours, minCarPosX, maxPosZ, zoom, ref center, ref angleY, radiusX, radiusZ, carPoints, vector2, lapItem);
+									paintCarData(g, adjustedTime, minPosX, maxPosZ, zoom, ref center, ref angleY, radiusX, radiusZ, carPoints, vector2, lapItem);
 								}
 							}
 						}
@@ -680,13 +675,13 @@ namespace rF2ReplayOffice.LapAnalyzer
 				if (selectedLapItem != null &&
 					selectedLapItem.Visible)
 				{
-					adjustedHours = time + selectedLapItem.AddedTimeOffset + selectedLapItem.lap.startAt;
+					adjustedTime = time + selectedLapItem.AddedTimeOffset + selectedLapItem.lap.startAt;
 					if (selectedLapItem.driver.onGarageAt == -1 ||
-						adjustedHours < selectedLapItem.driver.onGarageAt)
+						adjustedTime < selectedLapItem.driver.onGarageAt)
 					{
 						radiusX = selectedLapItem.minWithToTriggerTouchEvent * zoom / 2;
 						radiusZ = selectedLapItem.minHeightToTriggerTouchEvent * zoom / 2;
-						paintCarData(g, adjustedHours, minCarPosX, maxPosZ, zoom, ref center, ref angleY, radiusX, radiusZ, carPoints, vector2, selectedLapItem);
+						paintCarData(g, adjustedTime, minPosX, maxPosZ, zoom, ref center, ref angleY, radiusX, radiusZ, carPoints, vector2, selectedLapItem);
 					}
 				}
 			}
@@ -854,9 +849,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				return;
 
 
-			float minCarPosX = minPosX;
-			float adjustedHours = time + selectedLapItem.lap.startAt + selectedLapItem.AddedTimeOffset;
-			if (adjustedHours < selectedLapItem.lap.startAt || adjustedHours > selectedLapItem.lap.S3At)
+			float adjustedTime = time + selectedLapItem.lap.startAt + selectedLapItem.AddedTimeOffset;
+			if (adjustedTime < selectedLapItem.lap.startAt || adjustedTime > selectedLapItem.lap.S3At)
 				return;
 			Point center = new Point();
 			double angleY = 0;
@@ -866,23 +860,23 @@ namespace rF2ReplayOffice.LapAnalyzer
 				selectedLapItem.Visible)
 			{
 				if (selectedLapItem.driver.onGarageAt == -1 ||
-					adjustedHours < selectedLapItem.driver.onGarageAt)
+					adjustedTime < selectedLapItem.driver.onGarageAt)
 				{
 					for (int i = 0; i < selectedLapItem.locations.Count; i++)
 					{
 						if (i > 0)
 						{
-							if (selectedLapItem.locations[i - 1].time <= adjustedHours && adjustedHours <= selectedLapItem.locations[i].time)
+							if (selectedLapItem.locations[i - 1].time <= adjustedTime && adjustedTime <= selectedLapItem.locations[i].time)
 							{
-								float interpolationPersent = (adjustedHours - selectedLapItem.locations[i - 1].time) / (selectedLapItem.locations[i].time - selectedLapItem.locations[i - 1].time);
-								center.X = (-offsetX + (int)((selectedLapItem.locations[i - 1].posX + interpolationPersent * (selectedLapItem.locations[i].posX - selectedLapItem.locations[i - 1].posX) - minCarPosX) * zoom));
+								float interpolationPersent = (adjustedTime - selectedLapItem.locations[i - 1].time) / (selectedLapItem.locations[i].time - selectedLapItem.locations[i - 1].time);
+								center.X = (-offsetX + (int)((selectedLapItem.locations[i - 1].posX + interpolationPersent * (selectedLapItem.locations[i].posX - selectedLapItem.locations[i - 1].posX) - minPosX) * zoom));
 								center.Y = (-offsetY + (int)((maxPosZ - (selectedLapItem.locations[i - 1].posZ + interpolationPersent * (selectedLapItem.locations[i].posZ - selectedLapItem.locations[i - 1].posZ))) * zoom));
 								angleY = MathUtil.interpolateAngle(selectedLapItem.locations[i - 1].angY, selectedLapItem.locations[i].angY, interpolationPersent);
 							}
 						}
 						else
 						{
-							center.X = (-offsetX + (int)((selectedLapItem.locations[0].posX - minCarPosX) * zoom));
+							center.X = (-offsetX + (int)((selectedLapItem.locations[0].posX - minPosX) * zoom));
 							center.Y = -offsetY + (int)((maxPosZ - selectedLapItem.locations[0].posZ) * zoom);
 							angleY = selectedLapItem.locations[0].angY;
 						}
@@ -922,11 +916,11 @@ namespace rF2ReplayOffice.LapAnalyzer
 				g.Clear(Color.LightGreen);
 				// Key 0 is the main path. It is painted after the others so it lies on top of
 				// them.
-				foreach (KeyValuePair<int, List<Waypoint>> pathPea in loadedTrack.computedWaypointPaths)
+				foreach (KeyValuePair<int, List<Waypoint>> path in loadedTrack.computedWaypointPaths)
 				{
-					if (pathPea.Key != 0)
+					if (path.Key != 0)
 					{
-						paintTrackPath(g, zoom, pathPea.Value, false);
+						paintTrackPath(g, zoom, path.Value, false);
 					}
 				}
 				if (loadedTrack.computedWaypointPaths.ContainsKey(0))
@@ -943,11 +937,11 @@ namespace rF2ReplayOffice.LapAnalyzer
 		/// </summary>
 		private void paintTrackPath(Graphics g, double zoom, List<Waypoint> pointsList, bool isMainPath)
 		{
-			int movepanelHeight = pointsList.Count;
+			int numberOfWaypoints = pointsList.Count;
 			// The main path gets 2 extra points: the first right and first left points, placed
 			// between the two edges. With them the polygon forms a closed ring instead of a filled
 			// strip. Example n = 3 gives 9 points: R0 R1 R2 R0 L0 L2 L1 L0 R0.
-			Point[] poligonPoints = new Point[movepanelHeight * 2 + (isMainPath ? 3 : 1)];
+			Point[] poligonPoints = new Point[numberOfWaypoints * 2 + (isMainPath ? 3 : 1)];
 
 			Waypoint waypoint;
 
@@ -962,8 +956,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				{
 					if (isMainPath)
 					{
-						poligonPoints[movepanelHeight].X = positionX;
-						poligonPoints[movepanelHeight].Y = positionZ;
+						poligonPoints[numberOfWaypoints].X = positionX;
+						poligonPoints[numberOfWaypoints].Y = positionZ;
 					}
 					poligonPoints[poligonPoints.Length - 1].X = positionX;
 					poligonPoints[poligonPoints.Length - 1].Y = positionZ;
@@ -977,8 +971,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				{
 					if (isMainPath)
 					{
-						poligonPoints[movepanelHeight + 1].X = positionX;
-						poligonPoints[movepanelHeight + 1].Y = positionZ;
+						poligonPoints[numberOfWaypoints + 1].X = positionX;
+						poligonPoints[numberOfWaypoints + 1].Y = positionZ;
 					}
 				}
 			}
@@ -1003,12 +997,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 		{
 			if (displayedLaps.Count > 0)
 			{
-				float minCarPosX = minPosX;
-				float maxCarPosX = maxPosX;
-				float maxCarPosZ = maxPosZ;
-
-				float sourceWidth = maxCarPosX - minCarPosX;
-				float sourceHeight = maxCarPosZ - minPosZ;
+				float sourceWidth = maxPosX - minPosX;
+				float sourceHeight = maxPosZ - minPosZ;
 
 				if (sourceWidth != 0 && sourceHeight != 0)
 				{
@@ -1253,13 +1243,10 @@ namespace rF2ReplayOffice.LapAnalyzer
 				}
 				else if (mouseMode == MouseMode.SynchroLoc)
 				{
-					float minCarPosX = minPosX;
-					float maxCarPosZ = maxPosZ;
-
 					// Turns the click into a world point with the inverse screen mapping, over
 					// the form-wide bounds the map is drawn with.
-					double worldX = minCarPosX + (e.X + offsetX) / zoom;
-					double worldY = maxCarPosZ - (e.Y + offsetY) / zoom;
+					double worldX = minPosX + (e.X + offsetX) / zoom;
+					double worldY = maxPosZ - (e.Y + offsetY) / zoom;
 					synchroWorldX = worldX;
 					synchroWorldY = worldY;
 					setSynchroMode(rF2ReplayLapsWriter.CarSynchronization.Location);
@@ -1279,34 +1266,29 @@ namespace rF2ReplayOffice.LapAnalyzer
 			if (displayedLaps.Count <= 0)
 				return;
 
-			float minCarPosX = minPosX;
-			float maxCarPosZ = maxPosZ;
 
 			// Inverse of the screen mapping: world = min + (screen + offset) / zoom, with Z
 			// flipped against maxPosZ.
-			double mouseWorldPositionX = minCarPosX + (x + offsetX) / zoom;
-			double mouseWorldPositionZ = maxCarPosZ - (y + offsetY) / zoom;
+			double mouseWorldPositionX = minPosX + (x + offsetX) / zoom;
+			double mouseWorldPositionZ = maxPosZ - (y + offsetY) / zoom;
 
 			Point center = new Point();
 			double angleY=0;
 			double minDistance = double.MaxValue;
 			LapItem bestCandidateWorldPoint = null;
-			LapItem lapItem;
-			float adjustedHours;
+			float adjustedTime;
 			double radiusX;
 			double radiusZ;
 			double radiusToCheck;
-			List<DriverLocation> carPath;
-			foreach (LapItem lapsItem in displayedLaps)
+			foreach (LapItem lapItem in displayedLaps)
 			{
-				lapItem = lapsItem;
 				if (!lapItem.Visible)
 				{
 					continue;
 				}
-				adjustedHours = time + lapItem.lap.startAt + lapItem.AddedTimeOffset;
-				if (adjustedHours < lapItem.lap.startAt ||
-					adjustedHours > lapItem.lap.S3At)
+				adjustedTime = time + lapItem.lap.startAt + lapItem.AddedTimeOffset;
+				if (adjustedTime < lapItem.lap.startAt ||
+					adjustedTime > lapItem.lap.S3At)
 				{
 					continue;
 				}
@@ -1314,24 +1296,24 @@ namespace rF2ReplayOffice.LapAnalyzer
 				radiusZ = lapItem.minHeightToTriggerTouchEvent * zoom / 2; 
 				radiusToCheck = Math.Max(10, radiusX);
 				if (lapItem.driver.onGarageAt == -1 ||
-					adjustedHours < lapItem.driver.onGarageAt)
+					adjustedTime < lapItem.driver.onGarageAt)
 				{
 					for (int i = 0; i < lapItem.locations.Count; i++)
 					{
 						if (i > 0)
 						{
-							if (lapItem.locations[i - 1].time <= adjustedHours && adjustedHours <= lapItem.locations[i].time)
+							if (lapItem.locations[i - 1].time <= adjustedTime && adjustedTime <= lapItem.locations[i].time)
 							{
-								float interpolationPersent = (adjustedHours - lapItem.locations[i - 1].time) / (lapItem.locations[i].time - lapItem.locations[i - 1].time);
-								center.X = (-offsetX + (int)(((lapItem.locations[i - 1].posX + interpolationPersent * (lapItem.locations[i].posX - lapItem.locations[i - 1].posX)) - minCarPosX) * zoom));
-								center.Y = (-offsetY + (int)((maxCarPosZ - ((lapItem.locations[i - 1].posZ + interpolationPersent * (lapItem.locations[i].posZ - lapItem.locations[i - 1].posZ)))) * zoom));
+								float interpolationPersent = (adjustedTime - lapItem.locations[i - 1].time) / (lapItem.locations[i].time - lapItem.locations[i - 1].time);
+								center.X = (-offsetX + (int)(((lapItem.locations[i - 1].posX + interpolationPersent * (lapItem.locations[i].posX - lapItem.locations[i - 1].posX)) - minPosX) * zoom));
+								center.Y = (-offsetY + (int)((maxPosZ - ((lapItem.locations[i - 1].posZ + interpolationPersent * (lapItem.locations[i].posZ - lapItem.locations[i - 1].posZ)))) * zoom));
 								angleY = MathUtil.interpolateAngle(lapItem.locations[i - 1].angY, lapItem.locations[i].angY, interpolationPersent);
 							}
 						}
 						else
 						{
-							center.X = (-offsetX + (int)((lapItem.locations[0].posX - minCarPosX) * zoom));
-							center.Y = -offsetY + (int)((maxCarPosZ - lapItem.locations[0].posZ) * zoom);
+							center.X = (-offsetX + (int)((lapItem.locations[0].posX - minPosX) * zoom));
+							center.Y = -offsetY + (int)((maxPosZ - lapItem.locations[0].posZ) * zoom);
 							angleY = lapItem.locations[0].angY;
 						}
 					}
@@ -1362,21 +1344,20 @@ namespace rF2ReplayOffice.LapAnalyzer
 				minDistance = double.MaxValue;
 
 				double currentDistance;
-				foreach (LapItem lapsItem in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lapsItem;
 					if (!lapItem.Visible)
 					{
 						continue;
 					}
-					adjustedHours = time + lapItem.lap.startAt + lapItem.AddedTimeOffset;
-					if (adjustedHours < lapItem.lap.startAt)
+					adjustedTime = time + lapItem.lap.startAt + lapItem.AddedTimeOffset;
+					if (adjustedTime < lapItem.lap.startAt)
 					{
 						continue;
 					}
 
 					if (lapItem.driver.onGarageAt == -1 ||
-						adjustedHours < lapItem.driver.onGarageAt)
+						adjustedTime < lapItem.driver.onGarageAt)
 					{
 						for (int i = 0; i < lapItem.locations.Count; i++)
 						{
@@ -1535,12 +1516,10 @@ namespace rF2ReplayOffice.LapAnalyzer
 			replayDuration = 0f;
 			synchroPointET = 0;
 			
-			LapItem lapItem;
 			if (synchro == rF2ReplayLapsWriter.CarSynchronization.Start)
 			{
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					if (replayDuration < lapItem.lap.S3)
 					{
 						replayDuration = lapItem.lap.S3;
@@ -1557,9 +1536,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				// lap time.
 				float maxSync = 0;
 				float maxAfterSync = 0;
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					if (maxSync < lapItem.lap.S1)
 					{
 						maxSync = lapItem.lap.S1;
@@ -1572,9 +1550,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				}
 				replayDuration = maxSync + maxAfterSync;
 				synchroPointET = maxSync;
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					lapItem.AddedTimeOffset = -(synchroPointET - lapItem.lap.S1);
 				}
 			}
@@ -1582,9 +1559,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 			{
 				float maxSync = 0;
 				float maxAfterSync = 0;
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					if (maxSync < lapItem.lap.S2)
 					{
 						maxSync = lapItem.lap.S2;
@@ -1597,9 +1573,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				}
 				replayDuration = maxSync + maxAfterSync;
 				synchroPointET = maxSync;
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					lapItem.AddedTimeOffset = -(synchroPointET - lapItem.lap.S2);
 				}
 			}
@@ -1607,18 +1582,16 @@ namespace rF2ReplayOffice.LapAnalyzer
 			{
 				// Aligning at S3 aligns the finish line. Shorter laps get a negative offset, so
 				// they start later on the timeline and all laps end together at replayDuration.
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					if (replayDuration < lapItem.lap.S3)
 					{
 						replayDuration = lapItem.lap.S3;
 					}
 				}
 				synchroPointET = replayDuration;
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					lapItem.AddedTimeOffset = -(synchroPointET - lapItem.lap.S3);
 				}
 			}
@@ -1634,9 +1607,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				float maxSync = 0;
 				float maxAfterSync = 0;
 				float padding;
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					double minDistanceToSelectedXZ = double.MaxValue;
 					for (int i = 0; i < lapItem.locations.Count; i++)
 					{
@@ -1679,9 +1651,8 @@ namespace rF2ReplayOffice.LapAnalyzer
 				}
 				replayDuration = maxSync + maxAfterSync;
 
-				foreach (LapItem lap in displayedLaps)
+				foreach (LapItem lapItem in displayedLaps)
 				{
-					lapItem = lap;
 					// The lap with the latest arrival at the point gets offset 0. The others get a
 					// negative offset of the same size as their lead. Example: arrivals at 40 and
 					// 43 give offsets -3 and 0.

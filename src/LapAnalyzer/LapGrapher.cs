@@ -143,9 +143,8 @@ namespace rF2ReplayOffice.LapAnalyzer
       
       if (graphData == GraphData.Gear)
       {
-        foreach (var lapItem1 in displayedLaps)
+        foreach (var lapItem in displayedLaps)
         {
-          var lapItem = lapItem1;
           ds = null;
           // Sources are cached per lap and reused across data switches, so show, hide and colour
           // changes from ShowHideLapItem and SetColor reach the curve being drawn. A lap is never
@@ -178,7 +177,7 @@ namespace rF2ReplayOffice.LapAnalyzer
               var s = lapItem.locations[i];
               // X is seconds since the lap started, shifted by the lap's added offset so that laps
               // line up on a common time axis.
-              ds.Samples[i].x = (float)s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
+              ds.Samples[i].x = s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
               ds.Samples[i].y = s.gear;
               minGear = (int) Math.Min(s.gear, minGear);
               maxGear = (int)Math.Max(s.gear, maxGear);
@@ -202,9 +201,8 @@ namespace rF2ReplayOffice.LapAnalyzer
           // sample toward zero before it is compared.
           long minRPM = long.MaxValue;
           int maxRPM = 0;
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -222,7 +220,7 @@ namespace rF2ReplayOffice.LapAnalyzer
             for (int i = 0; i < lapItem.locations.Count; i++)
             {
               var s = lapItem.locations[i];
-              ds.Samples[i].x = (float)s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
+              ds.Samples[i].x = s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
               ds.Samples[i].y = s.rpm;
               minRPM = (int)Math.Min(s.rpm, minRPM);
               maxRPM = (int)Math.Max(s.rpm, maxRPM);
@@ -230,9 +228,8 @@ namespace rF2ReplayOffice.LapAnalyzer
             ds.GraphColor = lapItem.Color;
           }
           // Every lap already has a source from the first pass, so this lookup always finds one.
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -252,9 +249,8 @@ namespace rF2ReplayOffice.LapAnalyzer
         {
           long minSteer = long.MaxValue;
           long maxSteer = long.MinValue;
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -272,7 +268,7 @@ namespace rF2ReplayOffice.LapAnalyzer
             for (int i = 0; i < lapItem.locations.Count; i++)
             {
               var s = lapItem.locations[i];
-              ds.Samples[i].x = (float)s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
+              ds.Samples[i].x = s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
               // Maps the raw steering value to a signed percentage centred on 512: 0 gives +100,
               // 512 gives 0, 1024 gives -100. The sign is flipped, so a raw value below 512 plots
               // as positive.
@@ -284,9 +280,8 @@ namespace rF2ReplayOffice.LapAnalyzer
             }
             ds.GraphColor = lapItem.Color;
           }
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -304,9 +299,8 @@ namespace rF2ReplayOffice.LapAnalyzer
         {
           long minThrottle = long.MaxValue;
           long maxThrottle = long.MinValue;
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -324,7 +318,7 @@ namespace rF2ReplayOffice.LapAnalyzer
             for (int i = 0; i < lapItem.locations.Count; i++)
             {
               var s = lapItem.locations[i];
-              ds.Samples[i].x = (float)s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
+              ds.Samples[i].x = s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
               // Scales the raw throttle value to a percentage of 63: 63 gives 100, 0 gives 0, and
               // 31.5 gives 50.
               float v = 100 * (s.throttle / (63.0F));
@@ -335,9 +329,8 @@ namespace rF2ReplayOffice.LapAnalyzer
             ds.OnRenderYAxisLabel = new DataSource.OnDrawYAxisLabelEvent(RenderYLabelPercent);
             ds.GraphColor = lapItem.Color;
           }
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -354,9 +347,8 @@ namespace rF2ReplayOffice.LapAnalyzer
         {
           long minValue = long.MaxValue;
           long maxValue = long.MinValue;
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -374,7 +366,7 @@ namespace rF2ReplayOffice.LapAnalyzer
             for (int i = 0; i < lapItem.locations.Count; i++)
             {
               var s = lapItem.locations[i];
-              ds.Samples[i].x = (float)s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
+              ds.Samples[i].x = s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
               // Same 0..63 to percentage scaling as throttle, so 63 plots as 100.
               float v = 100 * (s.breakV / (63.0F));
               ds.Samples[i].y = v;
@@ -384,9 +376,8 @@ namespace rF2ReplayOffice.LapAnalyzer
             ds.OnRenderYAxisLabel = new DataSource.OnDrawYAxisLabelEvent(RenderYLabelPercent);
             ds.GraphColor = lapItem.Color;
           }
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -403,9 +394,8 @@ namespace rF2ReplayOffice.LapAnalyzer
         {
           var minValue = long.MaxValue;
           var maxValue = long.MinValue;
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
@@ -423,7 +413,7 @@ namespace rF2ReplayOffice.LapAnalyzer
             for (int i = 0; i < lapItem.locations.Count; i++)
             {
               var s = lapItem.locations[i];
-              ds.Samples[i].x = (float) s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
+              ds.Samples[i].x = s.time - lapItem.lap.startAt - lapItem.AddedTimeOffset;
               float v = s.speed;
               ds.Samples[i].y = v;
               minValue = (int)Math.Min(v, minValue);
@@ -431,9 +421,8 @@ namespace rF2ReplayOffice.LapAnalyzer
             }
             ds.GraphColor = lapItem.Color;
           }
-          foreach (var lapItem1 in displayedLaps)
+          foreach (var lapItem in displayedLaps)
           {
-            var lapItem = lapItem1;
             ds = null;
             if (datasources.ContainsKey(lapItem))
             {
