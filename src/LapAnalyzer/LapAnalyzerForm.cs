@@ -1047,7 +1047,7 @@ namespace rF2ReplayOffice.LapAnalyzer
 					ProgressForm progressForm = new ProgressForm();
 					progressForm.DoWork += new ProgressForm.DoWorkEventHandler(parseTrack);
 					Track track = new Track();
-					track.awiFile = aiwChooser.selectedAIW;
+					track.aiwFile = aiwChooser.selectedAIW;
 					progressForm.Argument = track;
 					DialogResult dr = progressForm.ShowDialog();
 					if (dr == DialogResult.Cancel)
@@ -1087,7 +1087,7 @@ namespace rF2ReplayOffice.LapAnalyzer
 						}
 						loadedTrack = track;
 						pnDrawing.Invalidate();
-						lblTrackInfo.Text = "Length=" + (int)loadedTrack.lapLength + "m / S1=" + (int)loadedTrack.s1Length + "m / S2=" + (int)loadedTrack.s2Length + "m  (" + loadedTrack.awiFile + ")";
+						lblTrackInfo.Text = "Length=" + (int)loadedTrack.lapLength + "m / S1=" + (int)loadedTrack.s1Length + "m / S2=" + (int)loadedTrack.s2Length + "m  (" + loadedTrack.aiwFile + ")";
 					}
 				}
 			}

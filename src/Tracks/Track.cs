@@ -11,7 +11,7 @@ namespace rF2ReplayOffice.Tracks
         /// <summary>
         /// Path of the AIW file to read.
         /// </summary>
-        public string awiFile;
+        public string aiwFile;
 
         /// <summary>
         /// Waypoints in file order, keyed by branch id. Key 0 is the main path; other keys are

@@ -23,7 +23,7 @@ namespace rF2ReplayOffice.Tracks
         /// </summary>
         public static void parse(ProgressForm form, Track track)
         {
-            string[] lines = File.ReadAllLines(track.awiFile);
+            string[] lines = File.ReadAllLines(track.aiwFile);
             Waypoint waypoint = null;
             Waypoint first = null;
             float y = 0;
@@ -101,7 +101,7 @@ namespace rF2ReplayOffice.Tracks
                     }
                 }
             }
-            log.Info(track.awiFile + ": length=" + track.lapLength + " S1=" + track.s1Length + " S2=" + track.s2Length);
+            log.Info(track.aiwFile + ": length=" + track.lapLength + " S1=" + track.s1Length + " S2=" + track.s2Length);
         }
     }
 }

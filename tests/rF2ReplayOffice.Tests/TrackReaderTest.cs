@@ -20,7 +20,7 @@ namespace rF2ReplayOffice.Tests
                 + Waypoint(0, 0, 0, 0, 0) + Waypoint(100, 0, 1, 100, 0) + Waypoint(100, 100, 2, 200, 0)
                 + Waypoint(0, 100, 2, 300, 0) + Waypoint(-20, 50, 0, 0, 1));
             Track track = new Track();
-            track.awiFile = "square.AIW";
+            track.aiwFile = "square.AIW";
 
             TrackReader.parse(new ProgressForm(), track);
 
