@@ -171,7 +171,7 @@ namespace rF2ReplayOffice.Replay.Parser
 						Int64 evType = (bp >> 29) & 0x07;
 						Int64 evCode = (bp >> 17) & 0x3F;
 						byte drivingVehicleId = (byte)(bp & 0xFF);
-						byte ffb = br.ReadByte();
+						byte adjustment = br.ReadByte();
 
 						// End of the body is fixed before any reads, so the seek at the bottom
 						// skips whatever a branch left unread.
@@ -518,7 +518,7 @@ namespace rF2ReplayOffice.Replay.Parser
 					Int64 evType = (bp >> 29) & 0x07;
 					Int64 evCode = (bp >> 17) & 0x3F;
 					byte drivingVehicleId = (byte)(bp & 0xFF);
-					byte ffb = br.ReadByte();
+					byte adjustment = br.ReadByte();
 					offSet = fs.Position + bodyLength;
 					if (drivingVehicleId == driverId)
 					{
